@@ -1,0 +1,118 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Big fire ball: it is never consumed itself. Each ice ball it touches while it is in the world
+/// shrinks and fades out over BlinkAndDestroyTime, which is 0.5 s.
+/// </summary>
+public class BallBigFire : Ball {
+
+	void Awake()
+	{
+		base.Awake();
+		ballInfo.ballType = AuxClasses.BallType.BallBigFire;
+		BlinkAndDestroyTime = 0.5f;
+
+	}
+
+	public virtual void 	OnCollisionEnter(Collision other)
+	{
+		if(ballState !=BallState.inWorld)return;
+
+		if(other.gameObject.tag == "Balls")
+		{
+			Ball ball = other.gameObject.GetComponent<Ball>();
+
+			if(isIdenticalBalls( ball))
+			{
+				// High drag and a trigger collider stop the doomed ice ball from pushing others
+				// while it shrinks.
+				ball.rigidbody.drag = 15;
+				ball.MyTransform.collider.isTrigger = true;
+
+				ScaleDownBall(ball.MyTransform);
+
+				ball.ShowDestroyParticle();
+
+				StartCoroutine(ball.BlinkAndDestroyBalls());
+				AudioManager.A.OnSound("icefiredestroy",1.0f);
+			}
+		}
+	}
+	public void 	ScaleDownBall(Transform tr)
+	{
+		Go.to(tr, BlinkAndDestroyTime,new GoTweenConfig().scale(new Vector3(0,0,0)).setIterations(1));
+	}
+	public void CheckLevelComplete()
+	{
+		if(collisionBalls[AuxClasses.BallType.BallIce].BallsCount() == 0)
+		{
+			Model.M.LevelComplete();
+		}
+	}
+	public override bool	BallDestroy(bool showParticle = true)
+	{
+		if(showParticle)
+			ShowDestroyParticle();
+		
+		Destroy(gameObject);
+		return true;
+	}
+	public override bool	isIdenticalBalls(Ball ball)
+	{
+		if(ball.ballInfo.ballType == AuxClasses.BallType.BallIce)
+			return true;
+
+		return false;
+	}
+	/// <summary>
+	/// Endless blink. t rises by deltaTime/blinkTime, so one lerp takes 0.2 s, about 12 frames at
+	/// 60 fps. The colours swap when the alpha reaches 0 or 1.
+	/// </summary>
+	public virtual IEnumerator BlinkBigFireBall(){
+		float t = 0;
+		
+		Color startColor1 	= Animations[1].color;
+		Color endColor1 	= Animations[2].color;
+		
+		Color startColor		= Animations[1].color;
+		Color endColor 		= Animations[2].color;
+		
+		startColor1.a 	= 1;
+		endColor1.a 		= 1;
+		
+		float totalTime = 0;
+		
+		int rand 		= Random.Range(1,2);
+		float blinkTime = 0.2f;
+		
+		//disable blasks
+		Animations[0].gameObject.active 		= false;
+		
+		Animations[1].color = startColor1;
+		
+		float	rang = Random.Range(0.0f,1.0f);
+		
+		// Half the balls, chosen at random, start the blink in the opposite direction.
+		if(rang <=0.5f) 
+			SwapColors(ref endColor,ref endColor1);
+		
+		while(true){
+			t += Time.deltaTime / blinkTime;
+			Animations[2].color =Color.Lerp(endColor,endColor1,t);
+			
+			if(Animations[2].color.a >= 1.0f || Animations[2].color.a <= 0.0f)
+			{
+				SwapColors(ref endColor,ref endColor1);
+				t = 0;
+			}		
+			yield return null;
+		}
+	}	
+	public override void	StartGame()
+	{
+		base.StartGame();
+		
+		StartCoroutine(BlinkBigFireBall());
+	}
+}

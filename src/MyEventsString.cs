@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder type.
+/// </summary>
+public class MyEventsString 
+{
+	public MyEventsString() {}
+}

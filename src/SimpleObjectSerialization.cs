@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Contains no members.
+/// </summary>
+public class SimpleObjectSerialization : MonoBehaviour {
+}
