@@ -182,13 +182,20 @@ public class LevelComplete : MonoBehaviour {
 		SaveLoadManager.WorldLevels[Model.PrefixLoadLevel].SaveLines(SaveLoadManager.WorldLevelDictionary, Model.CurrentLevel);
 	}
 	
+	void BringInAfterAnimation()
+	{
+		if(Model.world != World.UnderWater) BringIn();
+	}
+	
 	void OnEnable()
     {
         Messenger.AddListener(GuiEvents.LevelCompleteBringIn, BringIn);
+        Messenger.AddListener(GuiEvents.LevelCompleteAnimation, BringInAfterAnimation);
     }
 	
 	void OnDisable()
     {
         Messenger.RemoveListener(GuiEvents.LevelCompleteBringIn, BringIn);
+        Messenger.RemoveListener(GuiEvents.LevelCompleteAnimation, BringInAfterAnimation);
     }
 }

@@ -3,15 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public enum LevelPackState
-{
-	closed,
-	moving,
-	opening,
-	opened,
-	closing,
-	floating
-}
 /// <summary>
 /// Menu level group that floats in place, moves between four anchor points and unfolds its level
 /// buttons; starsFrom and starsTo are the first and last level numbers it holds.

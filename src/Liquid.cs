@@ -149,15 +149,15 @@ public class Liquid : MonoBehaviour
 		public Blood(GameObject go)
 		{
 			mesh = go.GetComponent<MeshFilter>().mesh;	
-			verticesFrom = mesh.vertices.CopyfromVector3();
-			uvsFrom = mesh.uv.CopyfromVector2();
+			verticesFrom = Tools.CopyfromVector3(mesh.vertices);
+			uvsFrom = Tools.CopyfromVector2(mesh.uv);
 		}
 		
 		public void initBLood(int __TotalStep)
 		{
 			TotalStep = __TotalStep;
-			verticesTo = verticesFrom.CopyfromVector3();
-			uvsTo = uvsFrom.CopyfromVector2();
+			verticesTo = Tools.CopyfromVector3(verticesFrom);
+			uvsTo = Tools.CopyfromVector2(uvsFrom);
 			meshHeight = mesh.bounds.extents.y * 2;
 			uvHeght = uvsFrom[3].y - uvsFrom[1].y;
 			

@@ -28,10 +28,14 @@ public class TapJoy : MonoBehaviour
 
     void BringIn()
     {
+        foreach (UIPanel panel in panels)
+            panel.BringIn();
     }
 
     public void Dismiss()
     {
+        foreach (UIPanel panel in panels)
+            panel.Dismiss();
     }
     /// <summary>
     /// The listener is registered on enable and removed on disable, so a disabled banner does not
