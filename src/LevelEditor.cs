@@ -881,6 +881,15 @@ public class LevelEditor : MonoBehaviour
 		}
 	}
 	
+	public void  IsBallStopFree()
+	{
+		bool a = selectedObject.GetComponent<BallStop>().isFree;
+		
+		IsFreeBallStop = !a;
+		
+		selectedObject.GetComponent<BallStop>().isFree = IsFreeBallStop;
+	}
+	
 	public void LoadFromBallStopToEditorPanel()
 	{
 		BallStop bb = selectedObject.GetComponent<BallStop>();
@@ -1255,9 +1264,16 @@ public class LevelEditor : MonoBehaviour
 	
 	public void TimerToGetStarClickSlider()
 	{
-		
-		
-		
+		Model.timerStars[5] = (int)Mathf.Round(Timer_5starSlider.Value*300.0f);
+		Model.timerStars[4] = (int)Mathf.Round(Timer_4starSlider.Value*300.0f);
+		Model.timerStars[3] = (int)Mathf.Round(Timer_3starSlider.Value*300.0f);
+		Model.timerStars[2] = (int)Mathf.Round(Timer_2starSlider.Value*300.0f);
+		Model.timerStars[1] = (int)Mathf.Round(Timer_1starSlider.Value*300.0f);
+		timer_5star = Model.timerStars[5];
+		timer_4star = Model.timerStars[4];
+		timer_3star = Model.timerStars[3];
+		timer_2star = Model.timerStars[2];
+		timer_1star = Model.timerStars[1];
 	}
 		
 	public void LoadTimerToGetStarPanel()

@@ -22,6 +22,7 @@ public class Tutorials : MonoBehaviour {
 
     private void Start() {
         T = this;
+        Tutorial_Init(Model.world);
     }
 
     public void Tutorial_Init(World world) {

@@ -32,7 +32,7 @@ public static class Commands
             switch (a[0])
             {
                 case "quit": return false;
-                case "wait": EngineHost.Run(F(a, 1)); break;
+                case "wait": Wait(F(a, 1)); break;
                 case "tap":
                     PointAt(Arg(a, 1));
                     EngineHost.SetButton(true); EngineHost.Step();
@@ -72,6 +72,19 @@ public static class Commands
         }
         catch (PlayerError e) { EngineHost.Print("player: " + e.Message); }
         return true;
+    }
+
+    // With --screenshot the frames keep to real time, so that the upload's answer can come in.
+    static void Wait(float seconds)
+    {
+        if (MainScene.ScreenshotFile == null) { EngineHost.Run(seconds); return; }
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 1; i <= (int)Math.Round(seconds * 60); i++)
+        {
+            EngineHost.Step();
+            int ahead = (int)(i * 1000 / 60.0 - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
     }
 
     static string Arg(string[] a, int i)
@@ -164,7 +177,10 @@ public static class Commands
         if (Model.scene)
         {
             Transform sc = Model.scene.transform;
-            EngineHost.Print("scene: camera " + (View.SceneCamera ? Angle(View.SceneCamera.transform.eulerAngles.z) : "?") + "°, field " + Angle(sc.eulerAngles.z) + "°");
+            string bg = "";
+            foreach (GameObject go in EngineHost.SceneObjects)
+                if (go && go.activeInHierarchy && !go.transform.parent && go.name.EndsWith("BackGround")) bg += go.name + ", ";
+            EngineHost.Print("scene: " + bg + "camera " + (View.SceneCamera ? Angle(View.SceneCamera.transform.eulerAngles.z) : "?") + "°, field " + Angle(sc.eulerAngles.z) + "°");
             foreach (Transform t in sc)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
@@ -178,7 +194,9 @@ public static class Commands
     {
         StringBuilder texts = new StringBuilder(), controls = new StringBuilder();
         Walk(panel.transform, panel.transform, texts, controls);
-        return "panel " + panel.name + ":" + texts + (controls.Length > 0 ? " |" + controls : "");
+        string line = "panel " + panel.name + ":" + texts;
+        if (controls.Length > 0) line += (texts.Length > 0 ? " |" : "") + " buttons" + controls;
+        return line;
     }
 
     static void Walk(Transform t, Transform panel, StringBuilder texts, StringBuilder controls)

@@ -76,9 +76,10 @@ public static class EditorScene
         UIPanel mag = B.Panel("BallMagnetPanel", root, 0, 0, Z);
         le._IsFreeBallMagnet = Toggle("FreeToggle", mag.transform, le, "IsBallMagnetFree", -7.2f, 6.7f);
 
+        // A place of its own: MyController.DoorHitted shows it without hiding the other panels.
         UIPanel door = B.Panel("DoorPanel", root, 0, 0, Z);
-        le._doorOpen = Toggle("OpenToggle", door.transform, le, "isDoorOpen", -7.2f, 6.7f);
-        le._doorTimer = Stepper("DoorTimer", door.transform, le, "DoorTimerClick", -5.4f, 6.7f, "0.0");
+        le._doorOpen = Toggle("OpenToggle", door.transform, le, "isDoorOpen", 1.8f, 6.7f);
+        le._doorTimer = Stepper("DoorTimer", door.transform, le, "DoorTimerClick", 3.4f, 6.7f, "0.0");
 
         // Colour: the +/- buttons' parent names the channel, as RGBColorClick reads it.
         UIPanel rgb = B.Panel("RGBColorPanel", root, 0, 0, Z);

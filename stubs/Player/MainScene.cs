@@ -116,6 +116,13 @@ public static class MainScene
         Build.Add<MagnetInMenu>(magnet);
         mm.panels = new[] { mmp };
 
+        // Credits
+        Credits cr = Comp<Credits>("Credits");
+        UIPanel crp = Panel("CreditsPanel", cr);
+        Build.Text("CreditsText", crp.transform, "Credits", 0, 2);
+        Build.Button("BackButton", crp.transform, cr, "OnBackButtonClick", -9, -7);
+        cr.panels = new[] { crp };
+
         // World choice
         WorldSelect ws = Comp<WorldSelect>("WorldSelect");
         UIPanel wsp = Panel("WorldSelectPanel", ws);

@@ -54,7 +54,12 @@ public static class Prefabs
             return b.gameObject;
         });
         EngineHost.RegisterPrefab("BallStop", () => NewBall<BallStop>("BallStop", BallType.BallStop, "BallStop", 1, false).gameObject);
-        EngineHost.RegisterPrefab("BallMagnet", () => NewBall<BallMagnet>("BallMagnet", BallType.BallMagnet, "Magnet", 1, false).gameObject);
+        EngineHost.RegisterPrefab("BallMagnet", () =>
+        {
+            BallMagnet m = NewBall<BallMagnet>("BallMagnet", BallType.BallMagnet, "Magnet", 1, false);
+            m.rotateOrNotThisObject = false;
+            return m.gameObject;
+        });
         // BallMove sets no type of its own: it keeps BallInfo's default, a metal ball.
         EngineHost.RegisterPrefab("BallMove", () => NewBall<BallMove>("BallMove", BallType.BallMetall, "BallMove", 1, true).gameObject);
         EngineHost.RegisterPrefab("Cannon", Cannon);

@@ -40,11 +40,13 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         public Vector3[] normals = new Vector3[0];
         public int[] triangles = new int[0];
-        public Color[] colors = new Color[0];
+        Color[] cf = new Color[0];
+        Color32[] c32;
         public Bounds bounds;
         public Vector3[] vertices { get { return (Vector3[])v.Clone(); } set { v = value == null ? new Vector3[0] : (Vector3[])value.Clone(); RecalculateBounds(); } }
         public int vertexCount { get { return v.Length; } }
-        public Color32[] colors32 { get { return Array.ConvertAll(colors, c => (Color32)c); } set { colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c); } }
+        public Color[] colors { get { return cf != null ? (Color[])cf.Clone() : Array.ConvertAll(c32, c => (Color)c); } set { cf = value == null ? new Color[0] : (Color[])value.Clone(); c32 = null; } }
+        public Color32[] colors32 { get { return c32 != null ? (Color32[])c32.Clone() : Array.ConvertAll(cf, c => (Color32)c); } set { c32 = value == null ? new Color32[0] : (Color32[])value.Clone(); cf = null; } }
         public void RecalculateBounds()
         {
             if (v.Length == 0) { bounds = new Bounds(); return; }
@@ -53,10 +55,10 @@ namespace UnityEngine
             bounds = new Bounds((a + b) * 0.5f, b - a);
         }
         public void RecalculateNormals() { normals = Array.ConvertAll(v, p => Vector3.back); }
-        public void Clear() { v = new Vector3[0]; uv = new Vector2[0]; normals = new Vector3[0]; triangles = new int[0]; colors = new Color[0]; bounds = new Bounds(); }
+        public void Clear() { v = new Vector3[0]; uv = new Vector2[0]; normals = new Vector3[0]; triangles = new int[0]; cf = new Color[0]; c32 = null; bounds = new Bounds(); }
         internal override Object CloneAsset()
         {
-            Mesh m = new Mesh { v = v, uv = (Vector2[])uv.Clone(), normals = (Vector3[])normals.Clone(), triangles = (int[])triangles.Clone(), colors = (Color[])colors.Clone(), bounds = bounds };
+            Mesh m = new Mesh { v = v, uv = (Vector2[])uv.Clone(), normals = (Vector3[])normals.Clone(), triangles = (int[])triangles.Clone(), cf = cf, c32 = c32, bounds = bounds };
             m.name = name + " Instance";
             return m;
         }
@@ -86,12 +88,10 @@ namespace UnityEngine
             {
                 if (en == value) return;
                 en = value;
-                if (go.inScene && go.activeInHierarchy) Messages.CallAll(go, value ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+                if (awoken && go.inScene && go.activeInHierarchy) Messages.CallAll(go, value ? "OnBecameVisible" : "OnBecameInvisible", null, false);
             }
         }
-        public bool isVisible { get { return en && go.activeInHierarchy; } }
         public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new[] { value }; instanced = false; } }
-        public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); instanced = false; } }
         public Material material
         {
             get { Instance(); return sharedMaterial; }
@@ -111,9 +111,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
         public bool playOnAwake = true;
-        public bool loop = true;
         public bool enableEmission = true;
         public void Play() { Play(true); }
         public void Play(bool withChildren) { foreach (ParticleSystem p in Each(withChildren)) p.isPlaying = true; }
@@ -122,15 +120,8 @@ namespace UnityEngine
         public float startSize = 1;
         public void Clear() { }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
         IEnumerable<ParticleSystem> Each(bool withChildren) { return withChildren ? go.GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
         internal override void EngineAwake() { if (playOnAwake) isPlaying = true; }
-    }
-
-    public sealed class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1;
     }
 
     public static class Resources

@@ -11,14 +11,13 @@ namespace UnityEngine
     public sealed class AudioListener : Behaviour
     {
         public static float volume = 1;
-        public static bool pause;
     }
 
     public sealed class AudioSource : Behaviour
     {
         static List<AudioSource> pending = new List<AudioSource>();
         AudioClip c;
-        public bool loop, mute;
+        public bool loop;
         public bool playOnAwake = true;
         public float volume = 1, pitch = 1;
         [NonSerialized] bool playing;

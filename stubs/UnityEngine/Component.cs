@@ -18,20 +18,14 @@ namespace UnityEngine
         public Collider collider { get { return go.collider; } }
         public Renderer renderer { get { return go.renderer; } }
         public Camera camera { get { return go.camera; } }
-        public AudioSource audio { get { return go.audio; } }
-        public ParticleSystem particleSystem { get { return go.particleSystem; } }
-        public Light light { get { return go.light; } }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
         public Component GetComponent(string t) { return go.GetComponent(t); }
-        public Component[] GetComponents(Type t) { return go.GetComponents(t); }
-        public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
         public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
         public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
-        public T GetComponentInParent<T>() where T : Component { return go.GetComponentInParent<T>(); }
         public void SendMessage(string m) { go.SendMessage(m); }
         public void SendMessage(string m, object v) { go.SendMessage(m, v); }
         public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, o); }
@@ -54,13 +48,11 @@ namespace UnityEngine
     {
         internal bool en = true, live;
         public bool enabled { get { return en; } set { if (en == value) return; en = value; EngineHost.Refresh(this); } }
-        public bool isActiveAndEnabled { get { return live; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public bool useGUILayout = true;
         public static void print(object m) { Debug.Log(m); }
 
         public void Invoke(string method, float time) { EngineHost.AddInvoke(this, method, time, -1); }
@@ -78,7 +70,6 @@ namespace UnityEngine
             if (!Messages.Call(this, method, value, value != null, out r, true)) { EngineHost.Print("error: Coroutine '" + method + "' couldn't be started!"); return null; }
             return r is IEnumerator ? Coroutines.Start(this, (IEnumerator)r, method) : null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(string method) { Coroutines.Stop(this, c => c.method == method); }
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine co) { Coroutines.Stop(this, c => (object)c == co); }

@@ -66,7 +66,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour) Messages.Call((MonoBehaviour)c, "Awake", null, false, out r);
             }
             foreach (Component c in todo) if (c is Behaviour) Refresh((Behaviour)c);
-            if (visible || only is Renderer)
+            if ((object)only == null ? visible : only is Renderer)
                 foreach (GameObject g in gos) if (g.activeInHierarchy) Visible(g, true);
         }
 
@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             if (!g.inScene) return;
             Renderer r = g.GetComponent<Renderer>();
-            if (Object.Alive(r) && r.enabled) Messages.CallAll(g, on ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+            if (Object.Alive(r) && r.enabled && r.awoken) Messages.CallAll(g, on ? "OnBecameVisible" : "OnBecameInvisible", null, false);
         }
 
         internal static void Refresh(Behaviour b)
@@ -181,6 +181,7 @@ namespace UnityEngine
                 foreach (GameObject g in objects.ToArray())
                     if (!g.destroyed && (object)g.transform.parentRaw == null && !g.dontDestroy) DestroyNow(g);
                 destroys.RemoveAll(d => !Object.Alive(d.Key));
+                bool first = loadedIndex < 0;
                 loadedLevel = name; loadedIndex = sceneOrder.IndexOf(name);
                 building++;
                 try { b(); } catch (Exception e) { Report(e); }
@@ -189,7 +190,7 @@ namespace UnityEngine
                 try
                 {
                     Wake(objects.FindAll(g => g.activeInHierarchy && g.comps.Exists(c => !c.awoken)));
-                    foreach (Behaviour x in behaviours.ToArray())
+                    if (!first) foreach (Behaviour x in behaviours.ToArray())
                         if (x.live && x is MonoBehaviour) { object r; Messages.Call((MonoBehaviour)x, "OnLevelWasLoaded", loadedIndex, true, out r); }
                 }
                 finally { inFrame = false; }
@@ -294,15 +295,9 @@ namespace UnityEngine
         internal static double timeD, dt = 1.0 / 60;
         internal static bool inFixed;
         public static float time { get { return (float)timeD; } }
-        public static float timeSinceLevelLoad { get { return (float)timeD; } }
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : (float)dt; } }
-        public static float smoothDeltaTime { get { return (float)dt; } }
         public static float fixedDeltaTime { get { return 1f / 60 * timeScale; } set { } }
-        public static float fixedTime { get { return (float)timeD; } }
-        public static float unscaledDeltaTime { get { return 1f / 60; } }
-        public static float realtimeSinceStartup { get { return EngineHost.frame / 60f; } }
         public static float timeScale = 1;
-        public static int frameCount { get { return EngineHost.frame; } }
     }
 
     public static class Debug
@@ -314,28 +309,15 @@ namespace UnityEngine
         public static void LogWarning(object m, Object context) { LogWarning(m); }
         public static void LogError(object m) { EngineHost.Print("error: " + S(m)); }
         public static void LogError(object m, Object context) { LogError(m); }
-        public static void LogException(Exception e) { EngineHost.Report(e); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c, float t = 0) { }
-        public static bool isDebugBuild { get { return false; } }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
         public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static int targetFrameRate = 60;
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static string loadedLevelName { get { return EngineHost.loadedLevel; } }
-        public static int loadedLevel { get { return EngineHost.loadedIndex; } }
         public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
         public static void Quit() { EngineHost.Print("quit"); EngineHost.QuitRequested = true; }
-        public static void OpenURL(string url) { EngineHost.Print("url: " + url); }
     }
 }

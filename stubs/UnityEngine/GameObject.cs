@@ -32,7 +32,6 @@ namespace UnityEngine
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy { get { if (destroyed) return false; for (Transform t = tr; (object)t != null; t = t.parentRaw) if (!t.go.selfActive) return false; return true; } }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
         public void SetActive(bool v) { if (selfActive == v) return; EngineHost.ChangeActivity(this, () => selfActive = v); }
         public void SetActiveRecursively(bool v) { EngineHost.ChangeActivity(this, () => { foreach (GameObject g in Tree()) g.selfActive = v; }); }
 
@@ -65,8 +64,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c); }
         public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-        public Component GetComponentInParent(Type t) { for (Transform p = tr; (object)p != null; p = p.parentRaw) { Component c = p.go.GetComponent(t); if ((object)c != null && p.go.activeInHierarchy) return c; } return null; }
-        public T GetComponentInParent<T>() where T : Component { return (T)GetComponentInParent(typeof(T)); }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string type)
@@ -114,9 +111,6 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
 
         public void SendMessage(string method) { Messages.Send(this, method, null, false, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { Messages.Send(this, method, value, true, SendMessageOptions.RequireReceiver); }
@@ -145,20 +139,11 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             if (tag == null) throw new ArgumentNullException("tag");
             return EngineHost.objects.FindAll(g => !g.destroyed && g.tg == tag && g.activeInHierarchy).ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject g = new GameObject(type.ToString());
-            g.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-            g.AddComponent<MeshRenderer>();
-            g.AddComponent(type == PrimitiveType.Sphere ? "SphereCollider" : "BoxCollider");
-            return g;
         }
     }
 }

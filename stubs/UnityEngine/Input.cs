@@ -33,20 +33,11 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-        public static bool anyKey { get { return held.Count > 0 || wasButton; } }
-        public static bool anyKeyDown { get { return down.Count > 0 || btnDown; } }
-        public static int touchCount { get { return 0; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static float GetAxis(string name) { return 0; }
     }
 
     public static class Screen
     {
         public static int width { get { return 1024; } }
         public static int height { get { return 768; } }
-        public static float dpi { get { return 160; } }
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-        public static int sleepTimeout;
     }
 }

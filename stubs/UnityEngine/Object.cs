@@ -12,7 +12,6 @@ namespace UnityEngine
         internal bool destroyed;
         string nm = "";
         public virtual string name { get { return nm; } set { nm = value; } }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object o) { return Same(this, o as Object) && (o == null || o is Object); }
@@ -35,39 +34,21 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineHost.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { if (Alive(obj)) EngineHost.DestroyNow(obj); }
         public static void DestroyImmediate(Object obj, bool allowAssets) { DestroyImmediate(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
-        public static Object FindObjectOfType(Type t) { Object[] a = FindObjectsOfType(t); return a.Length > 0 ? a[0] : null; }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type t)
-        {
-            List<Object> r = new List<Object>();
-            foreach (GameObject go in EngineHost.objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (t.IsInstanceOfType(go)) r.Add(go);
-                foreach (Component c in go.comps) if (t.IsInstanceOfType(c)) r.Add(c);
-            }
-            return r.ToArray();
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
         internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); o.id = --nextId * 2; o.name = name + "(Clone)"; return o; }
     }
 
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum Space { World = 0, Self = 1 }
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -184,7 +165,7 @@ namespace UnityEngine
 
         static bool Elem(Type et)
         {
-            return Plain(et) || ObjType.IsAssignableFrom(et) || (et.IsClass && et.IsSerializable && !typeof(IEnumerable).IsAssignableFrom(et) && !typeof(Delegate).IsAssignableFrom(et));
+            return Plain(et) || ObjType.IsAssignableFrom(et) || (et.IsClass && et != typeof(object) && et.IsSerializable && !typeof(IEnumerable).IsAssignableFrom(et) && !typeof(Delegate).IsAssignableFrom(et));
         }
     }
 }

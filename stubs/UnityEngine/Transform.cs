@@ -74,9 +74,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void LookAt(Vector3 p) { LookAt(p, Vector3.up); }
-        public void LookAt(Vector3 p, Vector3 up) { Vector3 d = p - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, up); }
-        public void LookAt(Transform t) { LookAt(t.position, Vector3.up); }
 
         public Transform parent { get { return parentRaw; } set { SetParent(value, true); } }
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -101,9 +98,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while ((object)t.parentRaw != null) t = t.parentRaw; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-        public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.parentRaw) if (t == p) return true; return false; }
-        public int GetSiblingIndex() { return (object)parentRaw == null ? 0 : parentRaw.children.IndexOf(this); }
         public Transform Find(string path)
         {
             Transform t = this;
