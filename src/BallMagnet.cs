@@ -43,7 +43,8 @@ public class BallMagnet : Ball
 	public override void StartGame()
 	{
 		base.StartGame();
-		if (ballState == BallState.InCannon)
+		// A ball that a cannon fires (InCannon, then Force) flies free.
+		if (ballState != BallState.inWorld)
 			return;
 		rigidbody.isKinematic = !isFree;
 		rigidbody.useGravity = isFree;

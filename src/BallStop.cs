@@ -41,7 +41,8 @@ public class BallStop : Ball
 	public override void StartGame()
 	{
 		base.StartGame();
-		if (ballState == BallState.InCannon)
+		// A ball that a cannon fires (InCannon, then Force) flies free.
+		if (ballState != BallState.inWorld)
 			return;
 		Hold(!isFree);
 	}

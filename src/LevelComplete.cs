@@ -184,7 +184,7 @@ public class LevelComplete : MonoBehaviour {
 	
 	void BringInAfterAnimation()
 	{
-		if(Model.world != World.UnderWater) BringIn();
+		if(Model.world != World.UnderWater) Messenger.Broadcast(GuiEvents.LevelCompleteBringIn);
 	}
 	
 	void OnEnable()

@@ -16,7 +16,10 @@ static class PlayerRun
 
     public static string Play(string data, params string[] commands) => PlayWith(data, null, commands);
 
-    public static string PlayWith(string data, string extraArgs, params string[] commands)
+    public static string PlayWith(string data, string extraArgs, params string[] commands) => PlayEnv(data, extraArgs, null, commands);
+
+    // As PlayWith, with one environment variable `NAME=VALUE` set for the player process only.
+    public static string PlayEnv(string data, string extraArgs, string env, params string[] commands)
     {
         string dll = Path.Combine(AppContext.BaseDirectory, "Player.dll");
         var info = new ProcessStartInfo("dotnet", $"\"{dll}\" --data \"{data}\" {extraArgs}")
@@ -24,6 +27,7 @@ static class PlayerRun
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             UseShellExecute = false, WorkingDirectory = data,
         };
+        if (env != null) info.Environment[env.Substring(0, env.IndexOf('='))] = env.Substring(env.IndexOf('=') + 1);
         using var p = Process.Start(info);
         var err = p.StandardError.ReadToEndAsync();
         var output = p.StandardOutput.ReadToEndAsync();
@@ -32,6 +36,17 @@ static class PlayerRun
         if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(output.Result); }
         return output.Result + err.Result;
     }
+
+    // Writes the world's level file into the data folder: the given levels by number, `{}` elsewhere.
+    public static void WriteLevels(string data, string world, params (int level, string json)[] levels)
+    {
+        string[] lines = Enumerable.Repeat("{}", 31).ToArray();
+        foreach (var l in levels) lines[l.level] = l.json;
+        File.WriteAllLines(Path.Combine(data, world + "LevelEditor.txt"), lines);
+    }
+
+    // Commands that go from the start to the world's level screen, its first pack opened.
+    public static string[] ToWorld(string world) => new[] { "wait 0.5", "tap PlayButton", "wait 0.5", $"tap {world}WorldButton", "wait 6" };
 
     // The lines printed after the last line that holds `marker`.
     public static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker, StringComparison.Ordinal) + marker.Length);

@@ -170,7 +170,9 @@ public static class Commands
         {
             int lit = 0;
             foreach (GameObject s in v.stars) if (s && s.activeInHierarchy) lit++;
-            EngineHost.Print("hud: time " + v._timerMinute.text + v._timerSeconds.text + ", stars " + lit);
+            EngineHost.Print("hud: time " + v._timerMinute.text + v._timerSeconds.text + (v._timerSeconds.color.b < 1 ? " (red)" : "") + ", stars " + lit);
+            if (Model.liquid && Model.liquid.Liqui_R != null && Model.liquid.Liqui_R.TotalStep > 0)
+                EngineHost.Print("hud: liquid " + N(Model.liquid.Step) + " of " + Model.liquid.Liqui_R.TotalStep);
         }
         if (Model.M && Model.M.rotateDetector && Model.M.rotateDetector.gameObject.activeInHierarchy)
             EngineHost.Print("hud: rotate sensor " + Model.rotateSensor + ", light " + (Model.M.rotateDetector.light_red.activeInHierarchy ? "red" : "green"));
@@ -179,15 +181,29 @@ public static class Commands
             Transform sc = Model.scene.transform;
             string bg = "";
             foreach (GameObject go in EngineHost.SceneObjects)
-                if (go && go.activeInHierarchy && !go.transform.parent && go.name.EndsWith("BackGround")) bg += go.name + ", ";
+                if (go && go.activeInHierarchy && !go.transform.parent && go.name.EndsWith("BackGround")) bg += go.name + Look(go.transform) + ", ";
             EngineHost.Print("scene: " + bg + "camera " + (View.SceneCamera ? Angle(View.SceneCamera.transform.eulerAngles.z) : "?") + "°, field " + Angle(sc.eulerAngles.z) + "°");
             foreach (Transform t in sc)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
                 Vector3 p = t.position;
-                EngineHost.Print("  " + t.name + " (" + N(p.x) + ", " + N(p.y) + ") " + Angle(t.eulerAngles.z) + "°");
+                EngineHost.Print("  " + t.name + " (" + N(p.x) + ", " + N(p.y) + ") " + Angle(t.eulerAngles.z) + "°" + Look(t));
+                // A door's wings slide inside it: they are printed below it.
+                if (t.GetComponent<Door>())
+                    foreach (Transform w in t)
+                        if (w.name == "Left" || w.name == "Right") EngineHost.Print("    " + w.name + " (" + N(w.position.x) + ", " + N(w.position.y) + ")");
             }
         }
+    }
+
+    // What differs from the prefab's look: the scale (when not 1) and the mesh colour (when not white).
+    static string Look(Transform t)
+    {
+        string s = Mathf.Abs(t.localScale.x - 1) > 0.001f ? " x" + N(t.localScale.x) : "";
+        MeshFilter f = t.GetComponentInChildren<MeshFilter>();
+        Color32[] c = f && f.sharedMesh ? f.sharedMesh.colors32 : null;
+        if (c != null && c.Length > 0 && (c[0].r & c[0].g & c[0].b) != 255) s += " #" + c[0].r.ToString("X2") + c[0].g.ToString("X2") + c[0].b.ToString("X2");
+        return s;
     }
 
     static string PanelLine(GameObject panel)
@@ -210,6 +226,8 @@ public static class Commands
             tk2dTextMesh tm = c.GetComponent<tk2dTextMesh>();
             if (st) text = st.Text; else if (tf) text = tf.Text; else if (tm) text = tm.text;
             if (text != null) texts.Append(" " + RelPath(c, panel) + "=\"" + text + "\"");
+            SimpleSprite img = c.GetComponent<SimpleSprite>();
+            if (img && img.texture) texts.Append(" " + RelPath(c, panel) + "=[" + img.texture.name + "]");
             UIControl ctl = c.GetComponent<UIControl>();
             Collider col = c.GetComponent<Collider>();
             if (ctl && (!col || col.enabled))

@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Playing a level: each job on a level that the test writes into the data folder (Egypt levels
+// without a tutorial, except the load test's level 4).
+public class PlayTests
+{
+    // One level object: its key, position, scale, z angle and extra saved fields.
+    static string O(string key, float x, float y, float scale = 1, float angle = 0, string extra = "") =>
+        FormattableString.Invariant($"\"{key}\":{{\"position\":[{x},{y},0],\"eulerAngles\":[0,0,{angle}],\"localScale\":[{scale},{scale},{scale}]{extra}}}");
+
+    // Writes the level as Egypt level `level`, taps its button from the level screen, then runs the commands.
+    static string Play(int level, string objects, params string[] commands)
+    {
+        string data = PlayerRun.NewData();
+        PlayerRun.WriteLevels(data, "Egypt", (level, "{" + objects + "}"));
+        return PlayerRun.Play(data, PlayerRun.ToWorld("Egypt").Concat(new[] { "tap " + level, "wait 1" }).Concat(commands).ToArray());
+    }
+
+    static int Count(string text, string line) => text.Split(line).Length - 1;
+
+    [Fact]
+    public void LoadPlacesSavedObjectsAndWaitsForTheTutorial()
+    {
+        string output = Play(4, string.Join(",", O("Box_1", 1, 2, 2, 45, ",\"BGColor\":{\"Red\":255,\"Green\":0,\"Blue\":0}"),
+            O("BallBlue_2", -2, 1), O("BallBlue_3", -2, -1, 1, 30),
+            "\"BGColor\":{\"Red\":0,\"Green\":0,\"Blue\":255}", "\"TimerStars\":{\"1\":50,\"2\":40,\"3\":30,\"4\":20,\"5\":10}", "\"rotateSensor\":40"),
+            "wait 4", "show", "tap TutorialPanel/CloseButton", "wait 1", "show");
+        string tutorial = PlayerRun.After(output, "> wait 4");
+        Assert.Contains("panel TutorialPanel: tutorial_text=[tutorial_12] | buttons CloseButton", tutorial);
+        Assert.Contains("hud: time 0 :00, stars 5", tutorial);
+        string game = PlayerRun.After(output, "> tap TutorialPanel/CloseButton");
+        Assert.Contains("panel shown: InGamePanel", game);
+        Assert.Contains("hud: time 0 :01, stars 5", game);
+        Assert.Contains("hud: rotate sensor 40, light green", game);
+        Assert.Contains("scene: EgyptBackGround #0000FF, camera 0°, field 0°", game);
+        Assert.Contains("  Box_1 (1, 2) 45° x2 #FF0000\n  BallBlue_2 (-2, 1) 0°\n  BallBlue_3 (-2, -1) 30°", game.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void DragTurnsTheCameraAndArrowKeysTurnTheField()
+    {
+        string output = Play(9, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0),
+            "point 712 384", "press", "point 512 584", "wait 3", "release", "wait 1", "show", "key RightArrow 1", "wait 1", "show");
+        string drag = output.Substring(output.IndexOf("> press"), output.IndexOf("> key") - output.IndexOf("> press"));
+        Assert.Contains("camera -90°, field 0°", drag);
+        Assert.InRange(Count(drag, "sound: rotation"), 3, 9);
+        string keys = PlayerRun.After(output, "> key RightArrow");
+        Assert.InRange(Count(keys, "sound: rotation"), 8, 23);
+        Assert.Matches("camera -90°, field 1[0-9][0-9](\\.[0-9]+)?°", keys);
+        Assert.DoesNotContain("BallBlue_1 (-3, 0)", keys);
+    }
+
+    [Fact]
+    public void GroupOfOneColourGoesWhenAllTouchAndLiquidRises()
+    {
+        string output = Play(9, string.Join(",", O("BallBlue_1", -3, 0), O("BallBlue_2", 3, 0), O("BallBlue_3", 0, 3), O("BallRed_4", 0, -3), O("BallRed_5", 3, -3)),
+            "move BallBlue_1 -0.5 3", "wait 1.5", "show", "move BallBlue_2 0.5 3", "wait 2.5", "show", "move BallRed_5 1 -3", "wait 2.5");
+        string apart = output.Substring(output.IndexOf("> move BallBlue_1"), output.IndexOf("> move BallBlue_2") - output.IndexOf("> move BallBlue_1"));
+        Assert.DoesNotContain("balls_glowing", apart);
+        Assert.Contains("BallBlue_1 (-0.5, 3)", apart);
+        string blue = output.Substring(output.IndexOf("> move BallBlue_2"), output.IndexOf("> move BallRed_5") - output.IndexOf("> move BallBlue_2"));
+        Assert.Contains("sound: balls_glowing", blue);
+        Assert.Contains("hud: liquid 3 of 5", blue);
+        Assert.DoesNotContain("BallBlue", PlayerRun.After(blue, "> show"));
+        Assert.DoesNotContain("panel shown: LevelComplete", blue);
+        Assert.Contains("panel shown: LevelComplete", PlayerRun.After(output, "> move BallRed_5"));
+    }
+
+    // Each goal is set by the balls of the level; the eaten, cancelled or popped balls go, and then the level is complete.
+    [Theory]
+    [InlineData("BallBigFire_1 0 0 2,BallIce_2 3 0,BallIce_3 -3 0", "move BallIce_2 1.4 0,move BallIce_3 -1.4 0", "BallIce", "BallBigFire_1 (0, 0)", "icefiredestroy")]
+    [InlineData("BallBigIce_1 0 0 2,BallFire_2 3 0,BallFire_3 -3 0", "move BallFire_2 1.4 0,move BallFire_3 -1.4 0", "BallFire", "BallBigIce_1 (0, 0)", "icefiredestroy")]
+    [InlineData("BallFire_1 0 0,BallIce_2 3 0", "move BallIce_2 0.9 0", "Ball", "bg_circle", "icefiredestroy")]
+    [InlineData("BallBubble_1 0 -3,BallBubble_2 1 -3,BallBigFire_3 0 1 2", "", "BallBubble", "BallBigFire_3 (0, 1)", "Bubblebump")]
+    public void GoalSetByTheLevelsBallsCompletesIt(string objects, string moves, string gone, string kept, string sound)
+    {
+        string level = string.Join(",", objects.Split(',').Select(o => o.Split(' ')).Select(o => O(o[0], int.Parse(o[1]), int.Parse(o[2]), o.Length > 3 ? 2 : 1)));
+        string output = Play(2, level, moves.Split(',', StringSplitOptions.RemoveEmptyEntries).Concat(new[] { "wait 1", "show", "wait 7", "show" }).ToArray());
+        string[] shows = output.Split("> show");
+        if (moves == "") Assert.Matches(@"BallBubble_1 \(0, -[0-2]\.", shows[1]);
+        Assert.Contains("sound: " + sound, output);
+        Assert.Contains("panel shown: LevelComplete", output);
+        Assert.DoesNotContain("  " + gone, shows[2]);
+        Assert.Contains(kept, shows[2]);
+    }
+
+    [Fact]
+    public void TimerCountsAndStarsGoOutThenTimePulsesRedAndTicks()
+    {
+        string output = Play(9, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0) + ",\"TimerStars\":{\"1\":20,\"2\":15,\"3\":10,\"4\":6,\"5\":3}",
+            "wait 0.5", "show", "wait 3", "show", "wait 6", "show");
+        string[] shows = output.Split("> show").Skip(1).ToArray();
+        Assert.Contains("hud: time 0 :02, stars 5\n", shows[0].Replace("\r", ""));
+        Assert.DoesNotContain("timeout", output.Substring(0, output.IndexOf("> wait 3")));
+        Assert.Contains("hud: time 0 :05 (red), stars 4", shows[1]);
+        Assert.Equal(3, Count(output.Substring(output.IndexOf("> wait 3"), output.LastIndexOf("> wait 6") - output.IndexOf("> wait 3")), "sound: timeout"));
+        Assert.Contains("hud: time 0 :11 (red), stars 2", shows[2]);
+    }
+
+    [Fact]
+    public void BombBurstsAfterItsFuseAndDestroysWhatIsInItsRadiusAndInView()
+    {
+        string output = Play(2, string.Join(",", O("BallBomb_1", 0, 0, 1, 0, ",\"bombTimer\":1,\"XplosiveRadius\":3,\"isFree\":false"),
+            O("BallBlue_2", 2, 0), O("BallBlue_3", 0, -2), O("BallRed_4", 4, 0), O("Box_5", 0, 2, 1, 0, ",\"isDestroyable\":true"),
+            O("BallRed_6", -2.5f, 0), O("Box_7", -1.2f, 0, 1, 90)),
+            "tap BallBomb_1", "wait 0.5", "show", "wait 1", "show");
+        string fuse = PlayerRun.After(output, "> tap BallBomb_1");
+        Assert.Contains("sound: acivation_bomb", fuse);
+        Assert.Contains("BallBomb_1 (0, 0)", fuse.Substring(0, fuse.IndexOf("> wait 1")));
+        string end = PlayerRun.After(output, "> wait 1");
+        Assert.Contains("sound: boom_bomb", end);
+        foreach (string gone in new[] { "BallBomb_1", "BallBlue_2", "BallBlue_3", "Box_5" }) Assert.DoesNotContain("  " + gone, end);
+        foreach (string kept in new[] { "BallRed_4", "BallRed_6", "Box_7" }) Assert.Contains(kept, end);
+    }
+
+    // A ball that comes into a black hole spirals in; only in a metal-ball level is it destroyed (the liquid rises).
+    [Theory]
+    [InlineData("BallMetall", "1 of 2")]
+    [InlineData("BallBlue", "0 of 2")]
+    public void BallInBlackHoleSpiralsIn(string ball, string liquid)
+    {
+        string output = Play(2, string.Join(",", O("BallBlackHole_1", 0, 0, 2), O(ball + "_2", 3, 0), O(ball + "_3", -3, 3)),
+            "move " + ball + "_2 1.5 0", "wait 0.5", "show", "wait 2", "show");
+        string[] shows = PlayerRun.After(output, "> move").Split("> show");
+        Assert.Contains("sound: spacehole_suck", shows[0]);
+        Assert.DoesNotContain(ball + "_2", shows[1]);
+        Assert.Contains("hud: liquid " + liquid, shows[2]);
+        Assert.DoesNotContain("LevelComplete", output);
+    }
+
+    [Fact]
+    public void RotateSensorAlarmsNearItsLimitAndFailsPastIt()
+    {
+        string output = Play(10, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0) + ",\"rotateSensor\":30",
+            "point 712 384", "press", "point 690 475", "wait 2", "show", "wait 0.2", "show", "point 664 513", "wait 2");
+        string near = output.Substring(output.IndexOf("> press"), output.IndexOf("> point 664") - output.IndexOf("> press"));
+        Assert.Contains("sound: detectoralarm", near);
+        Assert.Contains("hud: rotate sensor 30, light red", near);
+        Assert.Contains("hud: rotate sensor 30, light green", near);
+        Assert.DoesNotContain("LevelFailPanel", near);
+        string past = PlayerRun.After(output, "> point 664");
+        Assert.Contains("sound: detecorexplode", past);
+        Assert.Contains("panel shown: LevelFailPanel", past);
+    }
+}
