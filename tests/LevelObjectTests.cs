@@ -1,14 +1,33 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+
+// Level objects of the tests, played as Egypt level 2 (no tutorial).
+static class Lv
+{
+    // Two yellow balls apart: a colour that never groups, so the level keeps running.
+    public static readonly string[] Keep = { PlayerRun.Obj("BallYellow_90", -5, 3), PlayerRun.Obj("BallYellow_91", 5, 3) };
+
+    // Where the last `show` put the scene object (a name prefix: cannon balls end in their id).
+    public static (float x, float y) Pos(string output, string name)
+    {
+        var m = Regex.Matches(output, "^  " + name + @"\S* \((\S+), (\S+)\)", RegexOptions.Multiline).Last();
+        return (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture));
+    }
+
+    public static string Play(string[] objs, params string[] commands) => PlayerRun.PlayLevel(2, string.Join(",", objs), commands);
+
+    public static string F(float f) => f.ToString(CultureInfo.InvariantCulture);
+}
 
 public class LevelObjectTests
 {
     const string Phys = ",\"RotationSpeed\":0,\"isDestroyable\":false,\"isDestroyThrough\":false";
 
     // A cannon at (0, -3) pointing up; a shot ball leaves 1.5 above it at shootForce * 50 * 0.02 a second.
-    static string Cannon(float force, int count, string types) => Lv.Obj("Cannon_1", 0, -3, Phys +
+    static string Cannon(float force, int count, string types) => PlayerRun.Obj("Cannon_1", 0, -3, extra: Phys +
         $",\"shootForce\":{Lv.F(force)},\"shootCount\":{count},\"shootInterval\":0.2,\"cannonRotationSpeed\":0,\"isRandomShoot\":false,\"shootBallsType\":[{types}]");
 
     [Fact]
@@ -24,8 +43,8 @@ public class LevelObjectTests
     [Fact]
     public void RollUpLevelCompletesWhenItsBasketIsFull()
     {
-        string output = Lv.Play(new[] { Lv.Obj("Basket_1", 0, -3, Phys + ",\"basketBallTypeString\":\"BallBlue\",\"basketBallCount\":1,\"MiddlePartCount\":0"),
-            Lv.Obj("BallBlue_2", 3, 3) }, "wait 2", "move BallBlue_2 0 -2.6", "wait 2");
+        string output = Lv.Play(new[] { PlayerRun.Obj("Basket_1", 0, -3, extra: Phys + ",\"basketBallTypeString\":\"BallBlue\",\"basketBallCount\":1,\"MiddlePartCount\":0"),
+            PlayerRun.Obj("BallBlue_2", 3, 3) }, "wait 2", "move BallBlue_2 0 -2.6", "wait 2");
         Assert.DoesNotContain("panel shown: LevelComplete", PlayerRun.After(output, "> wait 1").Split("> move")[0]);
         string after = PlayerRun.After(output, "> move");
         Assert.Contains("sound: ball_in_cont", after);
@@ -35,8 +54,8 @@ public class LevelObjectTests
     [Fact]
     public void TappedDoorWingsSlideToTheArrowsAndBack()
     {
-        string output = Lv.Play(Lv.Keep.Append(Lv.Obj("Door_1", 0, 2, Phys + "," + Lv.Obj("Left", -0.75f, 2) + "," + Lv.Obj("LeftArrow", -2.25f, 2) + ","
-            + Lv.Obj("Right", 0.75f, 2) + "," + Lv.Obj("RightArrow", 2.25f, 2) + ",\"doorOpen\":false,\"timeToOpen\":0.5")).ToArray(),
+        string output = Lv.Play(Lv.Keep.Append(PlayerRun.Obj("Door_1", 0, 2, extra: Phys + "," + PlayerRun.Obj("Left", -0.75f, 2) + "," + PlayerRun.Obj("LeftArrow", -2.25f, 2) + ","
+            + PlayerRun.Obj("Right", 0.75f, 2) + "," + PlayerRun.Obj("RightArrow", 2.25f, 2) + ",\"doorOpen\":false,\"timeToOpen\":0.5")).ToArray(),
             "tap Door_1/Left", "wait 1", "show", "tap Door_1/Left", "wait 1", "show");
         Assert.Equal(2, Regex.Matches(output, "sound: door_onoff").Count);
         string[] shows = output.Split("> show").Skip(1).ToArray();
@@ -59,7 +78,7 @@ public class LevelObjectTests
     [Fact]
     public void MagnetThatIsOnPullsAMetalBallCloser()
     {
-        string output = Lv.Play(Lv.Keep.Concat(new[] { Lv.Obj("BallMagnet_1", 0, 0, Phys + ",\"isFree\":false"), Lv.Obj("BallMetall_2", 3, 0) }).ToArray(),
+        string output = Lv.Play(Lv.Keep.Concat(new[] { PlayerRun.Obj("BallMagnet_1", 0, 0, extra: Phys + ",\"isFree\":false"), PlayerRun.Obj("BallMetall_2", 3, 0) }).ToArray(),
             "wait 0.5", "show", "tap BallMagnet_1", "wait 0.3", "show");
         Assert.Contains("sound: magnet_on", output);
         Assert.Equal((3f, 0f), Lv.Pos(PlayerRun.After(output, "> wait 0.5").Split("> tap")[0], "BallMetall_2"));
@@ -72,7 +91,7 @@ public class LevelObjectTests
     public void MovingBallFollowsThePointerWhileHeld()
     {
         // Screen (608, 432) is the scene's (2, 1): 48 pixels a unit around the centre.
-        string output = Lv.Play(Lv.Keep.Append(Lv.Obj("BallMove_1", 0, 0)).ToArray(),
+        string output = Lv.Play(Lv.Keep.Append(PlayerRun.Obj("BallMove_1", 0, 0)).ToArray(),
             "press BallMove_1", "point 608 432", "wait 0.2", "show", "release", "point 512 384", "wait 0.2", "show");
         Assert.Contains("sound: moveball_actived", output);
         Assert.Contains("sound: moveball_on_off", output);

@@ -15,14 +15,6 @@ public class MenuTests
     static string[] Cmds(params object[] parts) =>
         parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 
-    // A progress file as the game makes it (200 lines) with the given lines.
-    internal static void Progress(string data, string world, params (int line, string json)[] lines)
-    {
-        string[] all = Enumerable.Repeat("{\"Time\":10000,\"Stars\":0}", 200).ToArray();
-        foreach (var l in lines) all[l.line] = l.json;
-        File.WriteAllLines(Path.Combine(data, world + "LevelData.txt"), all);
-    }
-
     internal static string Line(string data, string world, int n) => File.ReadAllLines(Path.Combine(data, world + "LevelData.txt"))[n];
 
     [Fact]
@@ -45,8 +37,8 @@ public class MenuTests
     {
         string data = PlayerRun.NewData();
         PlayerRun.WriteLevels(data, "Egypt");
-        Progress(data, "Egypt", (8, "{\"Time\":1,\"Stars\":3}"));
-        Progress(data, "Ice", (0, "{\"Completed\":10}"));
+        PlayerRun.WriteProgress(data, "Egypt", (8, "{\"Time\":1,\"Stars\":3}"));
+        PlayerRun.WriteProgress(data, "Ice", (0, "{\"Completed\":10}"));
         string output = PlayerRun.Play(data, Cmds(PlayerRun.ToWorld("Egypt"), "tap 7", Enumerable.Repeat("wait 0.25", 16).ToArray(), "show",
             "tap CloseTapjoyBannerButton", "tap LevelCompleteBestPanel/RetryButton", "wait 3",
             "tap NextLevelButton", "wait 4", "show", "tap LevelCompletePanel/SelectLevelButton", "wait 0.5"));
@@ -78,7 +70,7 @@ public class MenuTests
         string locked = PlayerRun.Play(data, Cmds(PlayerRun.ToWorld("Egypt"), "tap 10", "wait 3",
             "tap LevelCompleteBestPanel/NextLevelButton", "wait 1"));
         PlayerRun.WriteLevels(data30, "Egypt");
-        Progress(data30, "Egypt", (1, "{\"Time\":2,\"Stars\":5}"), (2, "{\"Time\":2,\"Stars\":5}"), (3, "{\"Time\":2,\"Stars\":5}"), (4, "{\"Time\":2,\"Stars\":5}"));
+        PlayerRun.WriteProgress(data30, "Egypt", (1, "{\"Time\":2,\"Stars\":5}"), (2, "{\"Time\":2,\"Stars\":5}"), (3, "{\"Time\":2,\"Stars\":5}"), (4, "{\"Time\":2,\"Stars\":5}"));
         string last = PlayerRun.Play(data30, Cmds(PlayerRun.ToWorld("Egypt"), "tap LevelPack_3/LevelPackButton", "wait 7", "tap 30", "wait 1",
             "tap TutorialPanel/CloseButton", "wait 3", "tap LevelCompleteBestPanel/NextLevelButton", "wait 1"));
         foreach (string o in new[] { locked, last })
@@ -113,8 +105,8 @@ public class MenuTests
     {
         string data = PlayerRun.NewData();
         PlayerRun.WriteLevels(data, "Egypt");
-        Progress(data, "Egypt", (0, "{\"smallsp\":30}"));
-        Progress(data, "Ice", Enumerable.Range(1, 5).Select(i => (i, "{\"Time\":9,\"Stars\":5}")).ToArray());
+        PlayerRun.WriteProgress(data, "Egypt", (0, "{\"smallsp\":30}"));
+        PlayerRun.WriteProgress(data, "Ice", Enumerable.Range(1, 5).Select(i => (i, "{\"Time\":9,\"Stars\":5}")).ToArray());
         string first = PlayerRun.Play(data, "wait 0.5", "tap PlayButton", "wait 0.5", "show", "tap EgyptWorldButton", "wait 6",
             "tap 2", "wait 4", "tap LevelCompleteBestPanel/SelectLevelButton", "wait 0.5", "tap SelectLevelPanel/BackButton", "wait 0.5", "show");
         Assert.Contains("totalStarsInAllWorld=\"55\"", first);

@@ -1,30 +1,19 @@
 using System;
 using System.Linq;
 using Xunit;
+using static PlayerRun;
 
 // Playing a level: each job on a level that the test writes into the data folder (Egypt levels
 // without a tutorial, except the load test's level 4).
 public class PlayTests
 {
-    // One level object: its key, position, scale, z angle and extra saved fields.
-    static string O(string key, float x, float y, float scale = 1, float angle = 0, string extra = "") =>
-        FormattableString.Invariant($"\"{key}\":{{\"position\":[{x},{y},0],\"eulerAngles\":[0,0,{angle}],\"localScale\":[{scale},{scale},{scale}]{extra}}}");
-
-    // Writes the level as Egypt level `level`, taps its button from the level screen, then runs the commands.
-    static string Play(int level, string objects, params string[] commands)
-    {
-        string data = PlayerRun.NewData();
-        PlayerRun.WriteLevels(data, "Egypt", (level, "{" + objects + "}"));
-        return PlayerRun.Play(data, PlayerRun.ToWorld("Egypt").Concat(new[] { "tap " + level, "wait 1" }).Concat(commands).ToArray());
-    }
-
     static int Count(string text, string line) => text.Split(line).Length - 1;
 
     [Fact]
     public void LoadPlacesSavedObjectsAndWaitsForTheTutorial()
     {
-        string output = Play(4, string.Join(",", O("Box_1", 1, 2, 2, 45, ",\"BGColor\":{\"Red\":255,\"Green\":0,\"Blue\":0}"),
-            O("BallBlue_2", -2, 1), O("BallBlue_3", -2, -1, 1, 30),
+        string output = PlayLevel(4, string.Join(",", Obj("Box_1", 1, 2, 2, 45, ",\"BGColor\":{\"Red\":255,\"Green\":0,\"Blue\":0}"),
+            Obj("BallBlue_2", -2, 1), Obj("BallBlue_3", -2, -1, 1, 30),
             "\"BGColor\":{\"Red\":0,\"Green\":0,\"Blue\":255}", "\"TimerStars\":{\"1\":50,\"2\":40,\"3\":30,\"4\":20,\"5\":10}", "\"rotateSensor\":40"),
             "wait 4", "show", "tap TutorialPanel/CloseButton", "wait 1", "show");
         string tutorial = PlayerRun.After(output, "> wait 4");
@@ -41,7 +30,7 @@ public class PlayTests
     [Fact]
     public void DragTurnsTheCameraAndArrowKeysTurnTheField()
     {
-        string output = Play(9, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0),
+        string output = PlayLevel(9, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0),
             "point 712 384", "press", "point 512 584", "wait 3", "release", "wait 1", "show", "key RightArrow 1", "wait 1", "show");
         string drag = output.Substring(output.IndexOf("> press"), output.IndexOf("> key") - output.IndexOf("> press"));
         Assert.Contains("camera -90°, field 0°", drag);
@@ -55,7 +44,7 @@ public class PlayTests
     [Fact]
     public void GroupOfOneColourGoesWhenAllTouchAndLiquidRises()
     {
-        string output = Play(9, string.Join(",", O("BallBlue_1", -3, 0), O("BallBlue_2", 3, 0), O("BallBlue_3", 0, 3), O("BallRed_4", 0, -3), O("BallRed_5", 3, -3)),
+        string output = PlayLevel(9, string.Join(",", Obj("BallBlue_1", -3, 0), Obj("BallBlue_2", 3, 0), Obj("BallBlue_3", 0, 3), Obj("BallRed_4", 0, -3), Obj("BallRed_5", 3, -3)),
             "move BallBlue_1 -0.5 3", "wait 1.5", "show", "move BallBlue_2 0.5 3", "wait 2.5", "show", "move BallRed_5 1 -3", "wait 2.5");
         string apart = output.Substring(output.IndexOf("> move BallBlue_1"), output.IndexOf("> move BallBlue_2") - output.IndexOf("> move BallBlue_1"));
         Assert.DoesNotContain("balls_glowing", apart);
@@ -76,8 +65,8 @@ public class PlayTests
     [InlineData("BallBubble_1 0 -3,BallBubble_2 1 -3,BallBigFire_3 0 1 2", "", "BallBubble", "BallBigFire_3 (0, 1)", "Bubblebump")]
     public void GoalSetByTheLevelsBallsCompletesIt(string objects, string moves, string gone, string kept, string sound)
     {
-        string level = string.Join(",", objects.Split(',').Select(o => o.Split(' ')).Select(o => O(o[0], int.Parse(o[1]), int.Parse(o[2]), o.Length > 3 ? 2 : 1)));
-        string output = Play(2, level, moves.Split(',', StringSplitOptions.RemoveEmptyEntries).Concat(new[] { "wait 1", "show", "wait 7", "show" }).ToArray());
+        string level = string.Join(",", objects.Split(',').Select(o => o.Split(' ')).Select(o => Obj(o[0], int.Parse(o[1]), int.Parse(o[2]), o.Length > 3 ? 2 : 1)));
+        string output = PlayLevel(2, level, moves.Split(',', StringSplitOptions.RemoveEmptyEntries).Concat(new[] { "wait 1", "show", "wait 7", "show" }).ToArray());
         string[] shows = output.Split("> show");
         if (moves == "") Assert.Matches(@"BallBubble_1 \(0, -[0-2]\.", shows[1]);
         Assert.Contains("sound: " + sound, output);
@@ -89,7 +78,7 @@ public class PlayTests
     [Fact]
     public void TimerCountsAndStarsGoOutThenTimePulsesRedAndTicks()
     {
-        string output = Play(9, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0) + ",\"TimerStars\":{\"1\":20,\"2\":15,\"3\":10,\"4\":6,\"5\":3}",
+        string output = PlayLevel(9, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0) + ",\"TimerStars\":{\"1\":20,\"2\":15,\"3\":10,\"4\":6,\"5\":3}",
             "wait 0.5", "show", "wait 3", "show", "wait 6", "show");
         string[] shows = output.Split("> show").Skip(1).ToArray();
         Assert.Contains("hud: time 0 :02, stars 5\n", shows[0].Replace("\r", ""));
@@ -102,9 +91,9 @@ public class PlayTests
     [Fact]
     public void BombBurstsAfterItsFuseAndDestroysWhatIsInItsRadiusAndInView()
     {
-        string output = Play(2, string.Join(",", O("BallBomb_1", 0, 0, 1, 0, ",\"bombTimer\":1,\"XplosiveRadius\":3,\"isFree\":false"),
-            O("BallBlue_2", 2, 0), O("BallBlue_3", 0, -2), O("BallRed_4", 4, 0), O("Box_5", 0, 2, 1, 0, ",\"isDestroyable\":true"),
-            O("BallRed_6", -2.5f, 0), O("Box_7", -1.2f, 0, 1, 90)),
+        string output = PlayLevel(2, string.Join(",", Obj("BallBomb_1", 0, 0, 1, 0, ",\"bombTimer\":1,\"XplosiveRadius\":3,\"isFree\":false"),
+            Obj("BallBlue_2", 2, 0), Obj("BallBlue_3", 0, -2), Obj("BallRed_4", 4, 0), Obj("Box_5", 0, 2, 1, 0, ",\"isDestroyable\":true"),
+            Obj("BallRed_6", -2.5f, 0), Obj("Box_7", -1.2f, 0, 1, 90)),
             "tap BallBomb_1", "wait 0.5", "show", "wait 1", "show");
         string fuse = PlayerRun.After(output, "> tap BallBomb_1");
         Assert.Contains("sound: acivation_bomb", fuse);
@@ -121,7 +110,7 @@ public class PlayTests
     [InlineData("BallBlue", "0 of 2")]
     public void BallInBlackHoleSpiralsIn(string ball, string liquid)
     {
-        string output = Play(2, string.Join(",", O("BallBlackHole_1", 0, 0, 2), O(ball + "_2", 3, 0), O(ball + "_3", -3, 3)),
+        string output = PlayLevel(2, string.Join(",", Obj("BallBlackHole_1", 0, 0, 2), Obj(ball + "_2", 3, 0), Obj(ball + "_3", -3, 3)),
             "move " + ball + "_2 1.5 0", "wait 0.5", "show", "wait 2", "show");
         string[] shows = PlayerRun.After(output, "> move").Split("> show");
         Assert.Contains("sound: spacehole_suck", shows[0]);
@@ -133,7 +122,7 @@ public class PlayTests
     [Fact]
     public void RotateSensorAlarmsNearItsLimitAndFailsPastIt()
     {
-        string output = Play(10, O("BallBlue_1", -3, 0) + "," + O("BallBlue_2", 3, 0) + ",\"rotateSensor\":30",
+        string output = PlayLevel(10, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0) + ",\"rotateSensor\":30",
             "point 712 384", "press", "point 690 475", "wait 2", "show", "wait 0.2", "show", "point 664 513", "wait 2");
         string near = output.Substring(output.IndexOf("> press"), output.IndexOf("> point 664") - output.IndexOf("> press"));
         Assert.Contains("sound: detectoralarm", near);

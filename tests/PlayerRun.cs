@@ -45,6 +45,26 @@ static class PlayerRun
         File.WriteAllLines(Path.Combine(data, world + "LevelEditor.txt"), lines);
     }
 
+    // One level object: its key, position, scale, z angle and extra saved fields.
+    public static string Obj(string key, float x, float y, float scale = 1, float angle = 0, string extra = "") =>
+        FormattableString.Invariant($"\"{key}\":{{\"position\":[{x},{y},0],\"eulerAngles\":[0,0,{angle}],\"localScale\":[{scale},{scale},{scale}]{extra}}}");
+
+    // Writes the level as Egypt level `level`, taps its button from the level screen, then runs the commands.
+    public static string PlayLevel(int level, string objects, params string[] commands)
+    {
+        string data = NewData();
+        WriteLevels(data, "Egypt", (level, "{" + objects + "}"));
+        return Play(data, ToWorld("Egypt").Concat(new[] { "tap " + level, "wait 1" }).Concat(commands).ToArray());
+    }
+
+    // A progress file as the game makes it (200 lines) with the given lines.
+    public static void WriteProgress(string data, string world, params (int line, string json)[] lines)
+    {
+        string[] all = Enumerable.Repeat("{\"Time\":10000,\"Stars\":0}", 200).ToArray();
+        foreach (var l in lines) all[l.line] = l.json;
+        File.WriteAllLines(Path.Combine(data, world + "LevelData.txt"), all);
+    }
+
     // Commands that go from the start to the world's level screen, its first pack opened.
     public static string[] ToWorld(string world) => new[] { "wait 0.5", "tap PlayButton", "wait 0.5", $"tap {world}WorldButton", "wait 6" };
 

@@ -13,7 +13,7 @@ public class ResourcesTests
     public void ShippedLevelOneLoadsItsObjects(string world, params string[] objects)
     {
         string data = PlayerRun.NewData();
-        File.WriteAllLines(Path.Combine(data, "EgyptLevelData.txt"), Enumerable.Repeat("{\"Time\":10000,\"Stars\":0}", 31).Prepend("{\"smallsp\":300}"));
+        PlayerRun.WriteProgress(data, "Egypt", (0, "{\"smallsp\":300}"));
         string output = PlayerRun.Play(data, PlayerRun.ToWorld(world).Concat(new[] { "tap 1", "wait 1", "show" }).ToArray());
         Assert.Contains($"log: FileName   {world}LevelEditor", output);
         string scene = PlayerRun.After(output, "> show");

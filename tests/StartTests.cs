@@ -21,8 +21,7 @@ public class MenuStartTests
     static string DataWithStars(int levels)
     {
         string data = PlayerRun.NewData();
-        File.WriteAllLines(Path.Combine(data, "EgyptLevelData.txt"),
-            Enumerable.Range(0, 31).Select(i => i >= 1 && i <= levels ? "{\"Time\":30,\"Stars\":5}" : "{}"));
+        PlayerRun.WriteProgress(data, "Egypt", Enumerable.Range(1, levels).Select(i => (i, "{\"Time\":30,\"Stars\":5}")).ToArray());
         return data;
     }
 
