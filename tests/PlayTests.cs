@@ -33,7 +33,7 @@ public class PlayTests
         string output = PlayLevel(9, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0),
             "point 712 384", "press", "point 512 584", "wait 3", "release", "wait 1", "show", "key RightArrow 1", "wait 1", "show");
         string drag = output.Substring(output.IndexOf("> press"), output.IndexOf("> key") - output.IndexOf("> press"));
-        Assert.Contains("camera -90°, field 0°", drag);
+        Assert.Contains("camera -90°, field 0°, gravity (-20, 0)", drag);
         Assert.InRange(Count(drag, "sound: rotation"), 3, 9);
         string keys = PlayerRun.After(output, "> key RightArrow");
         Assert.InRange(Count(keys, "sound: rotation"), 8, 23);

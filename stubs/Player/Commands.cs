@@ -151,7 +151,7 @@ public static class Commands
         EngineHost.SetPointer(new Vector3(p.x, p.y, 0));
     }
 
-    static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+    static string N(float f) { return ((float)System.Math.Round(f, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture); }
 
     static string Angle(float a) { return N(Mathf.DeltaAngle(0, a)); }
 
@@ -182,7 +182,7 @@ public static class Commands
             string bg = "";
             foreach (GameObject go in EngineHost.SceneObjects)
                 if (go && go.activeInHierarchy && !go.transform.parent && go.name.EndsWith("BackGround")) bg += go.name + Look(go.transform) + ", ";
-            EngineHost.Print("scene: " + bg + "camera " + (View.SceneCamera ? Angle(View.SceneCamera.transform.eulerAngles.z) : "?") + "°, field " + Angle(sc.eulerAngles.z) + "°");
+            EngineHost.Print("scene: " + bg + "camera " + (View.SceneCamera ? Angle(View.SceneCamera.transform.eulerAngles.z) : "?") + "°, field " + Angle(sc.eulerAngles.z) + "°, gravity (" + N(Physics.gravity.x) + ", " + N(Physics.gravity.y) + ")");
             foreach (Transform t in sc)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
