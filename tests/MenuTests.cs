@@ -40,7 +40,7 @@ public class MenuTests
         PlayerRun.WriteProgress(data, "Egypt", (8, "{\"Time\":1,\"Stars\":3}"));
         PlayerRun.WriteProgress(data, "Ice", (0, "{\"Completed\":10}"));
         string output = PlayerRun.Play(data, Cmds(PlayerRun.ToWorld("Egypt"), "tap 7", Enumerable.Repeat("wait 0.25", 16).ToArray(), "show",
-            "tap CloseTapjoyBannerButton", "tap LevelCompleteBestPanel/RetryButton", "wait 3",
+            "tap CloseTapjoyBannerButton", "tap LevelCompleteBestPanel/RetryButton", "wait 4.5",
             "tap NextLevelButton", "wait 4", "show", "tap LevelCompletePanel/SelectLevelButton", "wait 0.5"));
         // The 11th finished level: the Tapjoy banner instead of an ad; a new best time.
         string first = output.Substring(0, output.IndexOf("> tap CloseTapjoyBannerButton"));
