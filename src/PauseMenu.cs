@@ -34,6 +34,7 @@ public class PauseMenu : MonoBehaviour {
 		AudioManager.A.OnSound("button_click", 1f);
 		Messenger.Broadcast(GuiEvents.InGameMenuBringIn);
 		Model.M.LoadLevel();
+		Dismiss();
 	}
 
     public void OnMainMenuButtonClick()

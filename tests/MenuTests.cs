@@ -29,6 +29,7 @@ public class MenuTests
         Assert.Contains("panel PausePanel: buttons BackButton RetryButton MainMenuButton SelectLevelButton NextLevelButton", paused);
         string retried = PlayerRun.After(output, "> tap PausePanel/RetryButton");
         Assert.Contains("panel shown: InGamePanel", retried);
+        Assert.Contains("panel hidden: PausePanel", retried);
         Assert.Contains("BallBlue_1 (-2, 0)", retried);
     }
 
