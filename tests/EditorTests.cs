@@ -60,12 +60,11 @@ public class EditorTests
     }
 
     [Fact]
-    public void TurnButtonsMoveZCloneAndDelete()
+    public void TurnButtonsCloneAndDelete()
     {
         string output = Edit(PlayerRun.NewData(), "place Box; pick 600 300; tap PlusRotate; wait 0.3; tap PlusRotate; wait 0.3; tap MinusRotate; wait 0.3; " +
-            "+MoveZ/Plus; tap CloneButton; wait 0.3; show; tap DeleteButton; wait 0.3; show");
+            "tap CloneButton; wait 0.3; show; tap DeleteButton; wait 0.3; show");
         string cloned = PlayerRun.After(output, "> tap CloneButton");
-        Assert.Contains("MoveZ/Value=\"0.000\"", cloned);
         Assert.Equal(2, Regex.Matches(cloned.Substring(0, cloned.IndexOf("> tap DeleteButton")), @"Box_-?\d+ .* 15°").Count);
         string end = PlayerRun.After(output, "> show");
         Assert.Matches(@"Box_-?\d+ \(-?\d, -?\d\) 15°", end);
@@ -122,11 +121,12 @@ public class EditorTests
     public void TestLevelSavesAtItsLinePlaysAndEndPanelSavesStarTimes()
     {
         string data = PlayerRun.NewData();
-        string output = Edit(data, "place Box; tap TestLevelButton; wait 1; tap TutorialPanel/CloseButton; wait 1; move BallBlue_4 0.35 0; wait 4; tap TimerStarsSaveButton; wait 0.3");
+        string output = Edit(data, "place Box; pick 600 300; +MoveZ/Plus; +MoveZ/Plus; tap TestLevelButton; wait 1; tap TutorialPanel/CloseButton; wait 1; move BallBlue_4 0.35 0; wait 4; tap TimerStarsSaveButton; wait 0.3");
         Assert.Contains("panel shown: LevelCompleteBestPanel", PlayerRun.After(output, "> tap TestLevelButton"));
         string[] lines = File.ReadAllLines(Path.Combine(data, "EgyptLevelEditor.txt"));
         Assert.Equal("{}", lines[0]);
-        Assert.Matches("\"Wall_1\":.*\"Box_-?\\d+\":{\"position\":\\[1.8333,-1.75,", lines[1]);
+        // Placed at the front (z -0.001), then moved two steps back with the Z buttons.
+        Assert.Matches("\"Wall_1\":.*\"Box_-?\\d+\":{\"position\":\\[1.8333,-1.75,0.001\\]", lines[1]);
         Assert.DoesNotContain("Box_", lines[2]);
         Assert.Contains("\"TimerStars\":{\"1\":16,\"2\":13,\"3\":10,\"4\":7,\"5\":4}", lines[1]);
     }

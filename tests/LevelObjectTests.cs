@@ -40,13 +40,18 @@ public class LevelObjectTests
         Assert.True(Lv.Pos(output, "BallGreen_").y > -1.5f);
     }
 
+    // A ball that leaves the basket is let go: it is full only when it holds two at once.
     [Fact]
     public void RollUpLevelCompletesWhenItsBasketIsFull()
     {
-        string output = Lv.Play(new[] { PlayerRun.Obj("Basket_1", 0, -3, extra: Phys + ",\"basketBallTypeString\":\"BallBlue\",\"basketBallCount\":1,\"MiddlePartCount\":0"),
-            PlayerRun.Obj("BallBlue_2", 3, 3) }, "wait 2", "move BallBlue_2 0 -2.6", "wait 2");
-        Assert.DoesNotContain("panel shown: LevelComplete", PlayerRun.After(output, "> wait 1").Split("> move")[0]);
-        string after = PlayerRun.After(output, "> move");
+        string output = Lv.Play(new[] { PlayerRun.Obj("Basket_1", 0, -3, extra: Phys + ",\"basketBallTypeString\":\"BallBlue\",\"basketBallCount\":2,\"MiddlePartCount\":0"),
+            PlayerRun.Obj("BallBlue_2", 3, 3), PlayerRun.Obj("BallBlue_3", -3, 3) }, "wait 2", "move BallBlue_2 0 -2.6", "wait 0.5", "move BallBlue_2 3 3", "wait 0.5",
+            "move BallBlue_3 0 -2.6", "wait 1.5", "move BallBlue_2 0.1 -2.5", "wait 1.5");
+        string before = PlayerRun.After(output, "> tap 2").Split("> move BallBlue_2 0.1")[0];
+        Assert.Contains("sound: ball_in_cont", before);
+        Assert.Contains("sound: ball_out_cont", before);
+        Assert.DoesNotContain("panel shown: LevelComplete", before);
+        string after = PlayerRun.After(output, "> move BallBlue_2 0.1");
         Assert.Contains("sound: ball_in_cont", after);
         Assert.Contains("panel shown: LevelComplete", after);
     }

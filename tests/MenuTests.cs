@@ -37,28 +37,28 @@ public class MenuTests
     public void LevelCompleteShowsScoreTimeAndStarsOneByOneAndSavesProgress()
     {
         string data = PlayerRun.NewData();
-        PlayerRun.WriteLevels(data, "Egypt");
+        PlayerRun.WriteLevels(data, "Egypt", (7, "{\"TimerStars\":{\"1\":9,\"2\":9,\"3\":9,\"4\":0,\"5\":0}}"));
         PlayerRun.WriteProgress(data, "Egypt", (8, "{\"Time\":1,\"Stars\":3}"));
         PlayerRun.WriteProgress(data, "Ice", (0, "{\"Completed\":10}"));
         string output = PlayerRun.Play(data, Cmds(PlayerRun.ToWorld("Egypt"), "tap 7", Enumerable.Repeat("wait 0.25", 16).ToArray(), "show",
             "tap CloseTapjoyBannerButton", "tap LevelCompleteBestPanel/RetryButton", "wait 4.5",
             "tap NextLevelButton", "wait 4", "show", "tap LevelCompletePanel/SelectLevelButton", "wait 0.5"));
-        // The 11th finished level: the Tapjoy banner instead of an ad; a new best time.
+        // The 11th finished level: the Tapjoy banner instead of an ad; a new best time; 3 stars in time.
         string first = output.Substring(0, output.IndexOf("> tap CloseTapjoyBannerButton"));
         Assert.Contains("panel shown: TapjoyBannerPanel", first);
         Assert.Contains("panel hidden: InGamePanel", first);
         Assert.DoesNotContain("ad: interstitial", first);
-        Assert.Matches("panel LevelCompleteBestPanel: score=\"125\" time=\"0:0[12]\"", first);
+        Assert.Matches("panel LevelCompleteBestPanel: score=\"75\" time=\"0:0[12]\"", first);
         string[] waits = first.Split("> wait 0.25");
         Assert.All(waits, w => Assert.True(Regex.Matches(w, "panel shown: Star_").Count <= 1));
-        Assert.Equal("12345", string.Concat(Regex.Matches(first, "panel shown: Star_(\\d)").Select(m => m.Groups[1].Value)));
+        Assert.Equal("123", string.Concat(Regex.Matches(first, "panel shown: Star_(\\d)").Select(m => m.Groups[1].Value)));
         Assert.Contains("panel hidden: TapjoyBannerPanel", output);
         // Retry plays it again, the 12th: an ad. Next level plays level 8, whose best (1 s) stays.
         string retry = PlayerRun.After(output, "> tap LevelCompleteBestPanel/RetryButton");
         Assert.Matches("panel shown: InGamePanel(.|\n)*ad: interstitial(.|\n)*panel shown: LevelComplete(Best)?Panel(.|\n)*> tap NextLevelButton", retry);
         Assert.Matches("panel LevelCompletePanel: score=\"125\" time=\"0:0[12]\" score_best=\"125\" time_best=\"0:01\"", PlayerRun.After(retry, "> tap NextLevelButton"));
         Assert.Contains("panel shown: SelectLevelPanel", PlayerRun.After(output, "> tap LevelCompletePanel/SelectLevelButton"));
-        Assert.Matches("{\"Time\":[12],\"Stars\":5}", Line(data, "Egypt", 7));
+        Assert.Matches("{\"Time\":[12],\"Stars\":3}", Line(data, "Egypt", 7));
         Assert.Equal("{\"Time\":1,\"Stars\":5}", Line(data, "Egypt", 8));
         Assert.Equal("{\"Completed\":13}", Line(data, "Ice", 0));
     }
@@ -119,7 +119,7 @@ public class MenuTests
             Assert.Contains("totalStarsInAllWorld=\"60\"", o);
             Assert.Contains("UnderWaterWorldButton IceWorldButton(disabled)", o);
         }
-        Assert.Matches("LevelPack_1: .*opened", again);
+        Assert.Contains("LevelPack_1: levels 1-10, at Point_0, opened, stars 0, buttons", again);
         Assert.Contains("locked (100 stars)", again);
         Assert.Contains("locked (125 stars)", again);
         // In UnderWater the end panel comes straight from the model, once.

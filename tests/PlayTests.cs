@@ -45,11 +45,13 @@ public class PlayTests
     public void GroupOfOneColourGoesWhenAllTouchAndLiquidRises()
     {
         string output = PlayLevel(9, string.Join(",", Obj("BallBlue_1", -3, 0), Obj("BallBlue_2", 3, 0), Obj("BallBlue_3", 0, 3), Obj("BallRed_4", 0, -3), Obj("BallRed_5", 3, -3)),
-            "move BallBlue_1 -0.5 3", "wait 1.5", "show", "move BallBlue_2 0.5 3", "wait 2.5", "show", "move BallRed_5 1 -3", "wait 2.5");
-        string apart = output.Substring(output.IndexOf("> move BallBlue_1"), output.IndexOf("> move BallBlue_2") - output.IndexOf("> move BallBlue_1"));
+            "move BallBlue_1 -0.5 3", "wait 0.5", "move BallBlue_1 -3 0", "wait 0.5", "move BallBlue_2 0.5 3", "wait 1.5", "show",
+            "move BallBlue_1 -0.5 3", "wait 2.5", "show", "move BallRed_5 1 -3", "wait 2.5");
+        // Blue 1 touches 3 and rolls away again; then 2 touches 3: one ball apart keeps the group.
+        string apart = output.Substring(output.IndexOf("> move BallBlue_1"), output.LastIndexOf("> move BallBlue_1") - output.IndexOf("> move BallBlue_1"));
         Assert.DoesNotContain("balls_glowing", apart);
-        Assert.Contains("BallBlue_1 (-0.5, 3)", apart);
-        string blue = output.Substring(output.IndexOf("> move BallBlue_2"), output.IndexOf("> move BallRed_5") - output.IndexOf("> move BallBlue_2"));
+        Assert.Contains("BallBlue_2 (0.5, 3)", apart);
+        string blue = output.Substring(output.LastIndexOf("> move BallBlue_1"), output.IndexOf("> move BallRed_5") - output.LastIndexOf("> move BallBlue_1"));
         Assert.Contains("sound: balls_glowing", blue);
         Assert.Contains("hud: liquid 3 of 5", blue);
         Assert.DoesNotContain("BallBlue", PlayerRun.After(blue, "> show"));
@@ -79,13 +81,15 @@ public class PlayTests
     public void TimerCountsAndStarsGoOutThenTimePulsesRedAndTicks()
     {
         string output = PlayLevel(9, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0) + ",\"TimerStars\":{\"1\":20,\"2\":15,\"3\":10,\"4\":6,\"5\":3}",
-            "wait 0.5", "show", "wait 3", "show", "wait 6", "show");
+            "wait 0.5", "show", "wait 3", "show", "wait 6", "show", "wait 55", "show", "move BallBlue_1 2 0", "wait 3", "show");
         string[] shows = output.Split("> show").Skip(1).ToArray();
         Assert.Contains("hud: time 0 :02, stars 5\n", shows[0].Replace("\r", ""));
         Assert.DoesNotContain("timeout", output.Substring(0, output.IndexOf("> wait 3")));
-        Assert.Contains("hud: time 0 :05 (red), stars 4", shows[1]);
+        Assert.Contains("hud: time 0 :05 (red) (pulsing), stars 4", shows[1]);
         Assert.Equal(3, Count(output.Substring(output.IndexOf("> wait 3"), output.LastIndexOf("> wait 6") - output.IndexOf("> wait 3")), "sound: timeout"));
-        Assert.Contains("hud: time 0 :11 (red), stars 2", shows[2]);
+        Assert.Contains("hud: time 0 :11 (red) (pulsing), stars 2", shows[2]);
+        Assert.Contains("hud: time 1 :06 (red) (pulsing), stars 1", shows[3]);
+        Assert.Matches("panel shown: LevelCompleteBestPanel(.|\n)*time=\"1:0[6-9]\"", PlayerRun.After(output, "> move"));
     }
 
     [Fact]
@@ -114,7 +118,7 @@ public class PlayTests
             "move " + ball + "_2 1.5 0", "wait 0.5", "show", "wait 2", "show");
         string[] shows = PlayerRun.After(output, "> move").Split("> show");
         Assert.Contains("sound: spacehole_suck", shows[0]);
-        Assert.DoesNotContain(ball + "_2", shows[1]);
+        Assert.Contains("BallBlackHole_1 (0, 0) 0° x2\n    " + ball + "_2 (-0.41, 0) x0.", shows[1].Replace("\r", ""));
         Assert.Contains("hud: liquid " + liquid, shows[2]);
         Assert.DoesNotContain("LevelComplete", output);
     }

@@ -18,5 +18,7 @@ public class ResourcesTests
         Assert.Contains($"log: FileName   {world}LevelEditor", output);
         string scene = PlayerRun.After(output, "> show");
         foreach (string o in objects) Assert.Contains("  " + o, scene);
+        // Only Egypt's level 1 has a tutorial: the tutorials follow the world.
+        Assert.Equal(world == "Egypt", output.Contains("panel shown: TutorialPanel"));
     }
 }

@@ -11,6 +11,7 @@ public class StartTests
         string output = PlayerRun.Play(PlayerRun.NewData(), "wait 1", "show");
         Assert.Contains("panel shown: MainMenuPanel", output);
         Assert.Contains("music: egypt_music", output);
+        Assert.DoesNotContain("error:", output);
     }
 }
 
@@ -40,9 +41,10 @@ public class MenuStartTests
     [Fact]
     public void PlayShowsWorldStarsAndLocksAndBackReturns()
     {
-        string output = PlayerRun.Play(DataWithStars(13), "wait 0.5", "tap PlayButton", "wait 0.5", "show", "tap BackButton", "wait 0.5", "show");
+        string output = PlayerRun.Play(DataWithStars(13), "wait 0.5", "tap PlayButton", "wait 0.5", "show", "tap IceWorldButton", "wait 0.5", "tap BackButton", "wait 0.5", "show");
         Assert.Contains("panel WorldSelectPanel: EgyptWorldButton/stars=\"65\" UnderWaterWorldButton/stars=\"0\" IceWorldButton/stars=\"0\" totalStarsInAllWorld=\"65\" totalScoreInAllWorld=\"1625\" | buttons EgyptWorldButton UnderWaterWorldButton IceWorldButton(disabled)", output);
         string back = PlayerRun.After(output, "> tap BackButton");
+        Assert.DoesNotContain("loading", PlayerRun.After(output, "> tap IceWorldButton").Replace(back, ""));
         Assert.Contains("panel shown: MainMenuPanel", back);
         Assert.Contains("panel hidden: WorldSelectPanel", back);
         Assert.Contains("panel MainMenuPanel:", PlayerRun.After(back, "> show"));
@@ -54,6 +56,7 @@ public class MenuStartTests
         string output = PlayerRun.Play(DataWithStars(13), "wait 0.5", "tap PlayButton", "wait 0.5", "tap UnderWaterWorldButton", "wait 6", "show", "tap BackButton", "wait 0.5", "show");
         string load = PlayerRun.After(output, "> tap UnderWaterWorldButton");
         Assert.True(load.IndexOf("loading shown: Loading ...") < load.IndexOf("loading hidden"));
+        Assert.DoesNotContain("error:", load);
         Assert.Contains("scene: UnderWatertBackGround, camera", load);
         Assert.Contains("pack LevelPack_1: levels 1-10, at Point_0, opened, stars 0, buttons: 1 2 3 4 5 6 7 8 9 10", load);
         Assert.Contains("pack LevelPack_2: levels 11-20, at Point_1, floating, stars 0, locked (100 stars)", load);

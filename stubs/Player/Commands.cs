@@ -170,7 +170,7 @@ public static class Commands
         {
             int lit = 0;
             foreach (GameObject s in v.stars) if (s && s.activeInHierarchy) lit++;
-            EngineHost.Print("hud: time " + v._timerMinute.text + v._timerSeconds.text + (v._timerSeconds.color.b < 1 ? " (red)" : "") + ", stars " + lit);
+            EngineHost.Print("hud: time " + v._timerMinute.text + v._timerSeconds.text + (v._timerSeconds.color.b < 1 ? " (red)" : "") + (v._timerSeconds.transform.localScale.x < 1 ? " (pulsing)" : "") + ", stars " + lit);
             if (Model.liquid && Model.liquid.Liqui_R != null && Model.liquid.Liqui_R.TotalStep > 0)
                 EngineHost.Print("hud: liquid " + N(Model.liquid.Step) + " of " + Model.liquid.Liqui_R.TotalStep);
         }
@@ -192,6 +192,10 @@ public static class Commands
                 if (t.GetComponent<Door>())
                     foreach (Transform w in t)
                         if (w.name == "Left" || w.name == "Right") EngineHost.Print("    " + w.name + " (" + N(w.position.x) + ", " + N(w.position.y) + ")");
+                // A black hole's balls spiral inside it.
+                if (t.GetComponent<BallBlackHole>())
+                    foreach (Transform b in t)
+                        if (b.GetComponent<Ball>()) EngineHost.Print("    " + b.name + " (" + N(b.position.x) + ", " + N(b.position.y) + ")" + Look(b));
             }
         }
     }
