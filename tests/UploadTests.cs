@@ -26,7 +26,7 @@ public class UploadTests
         return File.ReadAllBytes(file);
     }
 
-    static readonly string[] Commands = { "wait 1.5", "tap PlayButton", "wait 0.5" };
+    static readonly string[] Commands = { "wait 4", "tap PlayButton", "wait 0.5" };
 
     [Fact]
     public void ScreenshotGoesToTheUploadServerThroughTheProxy()

@@ -54,7 +54,6 @@ namespace UnityEngine
             foreach (Vector3 p in v) { a = Vector3.Min(a, p); b = Vector3.Max(b, p); }
             bounds = new Bounds((a + b) * 0.5f, b - a);
         }
-        public void RecalculateNormals() { normals = Array.ConvertAll(v, p => Vector3.back); }
         public void Clear() { v = new Vector3[0]; uv = new Vector2[0]; normals = new Vector3[0]; triangles = new int[0]; cf = new Color[0]; c32 = null; bounds = new Bounds(); }
         internal override Object CloneAsset()
         {

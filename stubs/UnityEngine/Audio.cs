@@ -36,7 +36,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { if (Alive(clip) && live) EngineHost.Print("sound: " + clip.name); }
         public void Stop() { Flush(); playing = false; }
-        public void Pause() { Flush(); playing = false; }
         internal override void EngineEnable() { if (playOnAwake && Alive(c)) Play(); }
         internal override void EngineDisable() { Flush(); playing = false; }
         internal static void Flush()

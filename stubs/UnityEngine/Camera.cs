@@ -5,15 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2 }
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public TransparencySortMode transparencySortMode;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } set { } }

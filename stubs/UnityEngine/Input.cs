@@ -14,24 +14,22 @@ namespace UnityEngine
     {
         internal static Vector3 pointer;
         internal static bool button, wasButton, btnDown, btnUp;
-        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 
         internal static void NewFrame()
         {
             btnDown = button && !wasButton; btnUp = !button && wasButton; wasButton = button;
-            down.Clear(); up.Clear();
-            foreach (KeyCode k in keys) if (!held.Contains(k)) down.Add(k);
+            up.Clear();
             foreach (KeyCode k in held) if (!keys.Contains(k)) up.Add(k);
             held = new HashSet<KeyCode>(keys);
         }
-        internal static void Reset() { pointer = Vector3.zero; button = wasButton = btnDown = btnUp = false; keys.Clear(); held.Clear(); down.Clear(); up.Clear(); }
+        internal static void Reset() { pointer = Vector3.zero; button = wasButton = btnDown = btnUp = false; keys.Clear(); held.Clear(); up.Clear(); }
 
         public static Vector3 mousePosition { get { return pointer; } }
         public static bool GetMouseButton(int b) { return b == 0 && wasButton; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && btnDown; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && btnUp; }
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
-        public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
     }
 

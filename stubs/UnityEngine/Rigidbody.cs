@@ -8,12 +8,9 @@ namespace UnityEngine
         public Vector3 velocity, angularVelocity;
         public float drag, angularDrag = 0.05f, mass = 1f, maxAngularVelocity = 7f;
         public bool isKinematic, useGravity = true, freezeRotation;
-        bool sleeping;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { position = p; }
-        public void MoveRotation(Quaternion q) { rotation = q; }
 
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
@@ -25,13 +22,11 @@ namespace UnityEngine
         {
             float m = mode == ForceMode.Force || mode == ForceMode.Impulse ? Math.Max(mass, 1e-7f) : 1f;
             float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
-            sleeping = false;
             return f * (dt / m);
         }
 
-        public void Sleep() { sleeping = true; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
+        public void Sleep() { }
+        public void WakeUp() { }
 
         internal void Step(float dt)
         {

@@ -97,7 +97,6 @@ namespace UnityEngine
         }
         public Transform root { get { Transform t = this; while ((object)t.parentRaw != null) t = t.parentRaw; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public Transform Find(string path)
         {
             Transform t = this;
