@@ -15,6 +15,10 @@ public class MenuTests
     static string[] Cmds(params object[] parts) =>
         parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 
+    // The star packs' store ids, as InApp holds them.
+    internal static readonly string[] Skus = new[] { "smallsp", "mediumsp", "largesp", "blackholessp" }
+        .Select(f => (string)typeof(InApp).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).ToArray();
+
     internal static string Line(string data, string world, int n) => File.ReadAllLines(Path.Combine(data, world + "LevelData.txt"))[n];
 
     [Fact]
@@ -132,8 +136,8 @@ public class MenuTests
         string data = PlayerRun.NewData();
         string output = PlayerRun.Play(data, "wait 0.5", "tap PlayButton", "wait 0.5", "tap InAppButton", "wait 0.5",
             "tap SmallSPButton", "tap MediumSPButton", "tap LargeSPButton", "tap BlackHolesSPButton", "tap InAppPanel/BackButton", "wait 0.5", "show");
-        foreach (string sku in new[] { "smallsp", "mediumsp", "largesp", "blackholes" })
-            Assert.Contains("purchase failed: ru.samplestudio.circulus." + sku, output);
+        foreach (string sku in Skus)
+            Assert.Contains("purchase failed: " + sku, output);
         Assert.Contains("totalStarsInAllWorld=\"0\"", PlayerRun.After(output, "> tap InAppPanel/BackButton"));
         Assert.False(File.Exists(Path.Combine(data, "EgyptLevelData.txt")));
     }
@@ -173,8 +177,8 @@ public class PurchaseTests
             Application.LoadLevel("loadMain");
             EngineHost.Step();
             foreach (string c in PlayerRun.ToWorld("Egypt").Append("tap 2").Append("wait 1")) Commands.Do(c);
-            foreach (string sku in new[] { "smallsp", "mediumsp", "largesp", "blackholes" })
-                AmazonIAPManager.RaisePurchaseSuccessful(new AmazonReceipt("ru.samplestudio.circulus." + sku));
+            foreach (string sku in MenuTests.Skus)
+                AmazonIAPManager.RaisePurchaseSuccessful(new AmazonReceipt(sku));
             Assert.Equal("{\"smallsp\":30,\"mediumsp\":60,\"largesp\":100,\"blackholessp\":15,\"blackholessp_click\":10}", MenuTests.Line(data, "Egypt", 0));
             Commands.Do("show");
             Assert.Contains("clicksToDeleteBlackHoles=\"10\"", output.ToString());
