@@ -32,7 +32,7 @@ public class PlayTests
     {
         string output = PlayLevel(9, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0),
             "point 712 384", "press", "point 512 584", "wait 3", "release", "wait 1", "show", "key RightArrow 1", "wait 1", "show");
-        string drag = output.Substring(output.IndexOf("> press"), output.IndexOf("> key") - output.IndexOf("> press"));
+        string drag = PlayerRun.Between(output, "> press", "> key");
         Assert.Contains("camera -90°, field 0°, gravity (-20, 0)", drag);
         Assert.InRange(Count(drag, "sound: rotation"), 3, 9);
         string keys = PlayerRun.After(output, "> key RightArrow");
@@ -48,7 +48,7 @@ public class PlayTests
             "move BallBlue_1 -0.5 3", "wait 0.5", "move BallBlue_1 -3 0", "wait 0.5", "move BallBlue_2 0.5 3", "wait 1.5", "show",
             "move BallBlue_1 -0.5 3", "wait 2.5", "show", "move BallRed_5 1 -3", "wait 2.5");
         // Blue 1 touches 3 and rolls away again; then 2 touches 3: one ball apart keeps the group.
-        string apart = output.Substring(output.IndexOf("> move BallBlue_1"), output.LastIndexOf("> move BallBlue_1") - output.IndexOf("> move BallBlue_1"));
+        string apart = PlayerRun.Between(output, "> move BallBlue_1", "> move BallBlue_1");
         Assert.DoesNotContain("balls_glowing", apart);
         Assert.Contains("BallBlue_2 (0.5, 3)", apart);
         string blue = output.Substring(output.LastIndexOf("> move BallBlue_1"), output.IndexOf("> move BallRed_5") - output.LastIndexOf("> move BallBlue_1"));
@@ -86,7 +86,7 @@ public class PlayTests
         Assert.Contains("hud: time 0 :02, stars 5\n", shows[0].Replace("\r", ""));
         Assert.DoesNotContain("timeout", output.Substring(0, output.IndexOf("> wait 3")));
         Assert.Contains("hud: time 0 :05 (red) (pulsing), stars 4", shows[1]);
-        Assert.Equal(3, Count(output.Substring(output.IndexOf("> wait 3"), output.LastIndexOf("> wait 6") - output.IndexOf("> wait 3")), "sound: timeout"));
+        Assert.Equal(3, Count(PlayerRun.Between(output, "> wait 3", "> wait 6"), "sound: timeout"));
         Assert.Contains("hud: time 0 :11 (red) (pulsing), stars 2", shows[2]);
         Assert.Contains("hud: time 1 :06 (red) (pulsing), stars 1", shows[3]);
         Assert.Matches("panel shown: LevelCompleteBestPanel(.|\n)*time=\"1:0[6-9]\"", PlayerRun.After(output, "> move"));
@@ -128,7 +128,7 @@ public class PlayTests
     {
         string output = PlayLevel(10, Obj("BallBlue_1", -3, 0) + "," + Obj("BallBlue_2", 3, 0) + ",\"rotateSensor\":30",
             "point 712 384", "press", "point 690 475", "wait 2", "show", "wait 0.2", "show", "point 664 513", "wait 2");
-        string near = output.Substring(output.IndexOf("> press"), output.IndexOf("> point 664") - output.IndexOf("> press"));
+        string near = PlayerRun.Between(output, "> press", "> point 664");
         Assert.Contains("sound: detectoralarm", near);
         Assert.Contains("hud: rotate sensor 30, light red", near);
         Assert.Contains("hud: rotate sensor 30, light green", near);

@@ -68,6 +68,13 @@ static class PlayerRun
     // Commands that go from the start to the world's level screen, its first pack opened.
     public static string[] ToWorld(string world) => new[] { "wait 0.5", "tap PlayButton", "wait 0.5", $"tap {world}WorldButton", "wait 6" };
 
+    // The lines printed from the first line that holds `from` up to the last line that holds `to`.
+    public static string Between(string output, string from, string to)
+    {
+        int start = output.IndexOf(from, StringComparison.Ordinal);
+        return output.Substring(start, output.LastIndexOf(to, StringComparison.Ordinal) - start);
+    }
+
     // The lines printed after the last line that holds `marker`.
     public static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker, StringComparison.Ordinal) + marker.Length);
 }

@@ -30,7 +30,7 @@ public class MenuStartTests
     public void SoundToggleTurnsSoundAndMusicOffAndOn()
     {
         string output = PlayerRun.Play(PlayerRun.NewData(), "wait 0.5", "tap SoundButton", "tap PlayButton", "tap BackButton", "show", "tap SoundButton", "tap PlayButton");
-        string off = output.Substring(output.IndexOf("> tap PlayButton"), output.LastIndexOf("> tap SoundButton") - output.IndexOf("> tap PlayButton"));
+        string off = PlayerRun.Between(output, "> tap PlayButton", "> tap SoundButton");
         Assert.DoesNotContain("sound:", off);
         Assert.Contains("SoundButton[1]", off);
         string on = PlayerRun.After(output, "> tap SoundButton");
