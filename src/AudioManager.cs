@@ -34,9 +34,9 @@ public class AudioManager : MonoBehaviour {
     private void FadeMusic(Fade fade, float timer)
     {
         if (fade == Fade.In)
-            FadeMusic(0f, musicVolume, timer);
+            StartCoroutine(FadeMusic(0f, musicVolume, timer));
         else
-            FadeMusic(musicVolume, 0, timer);
+            StartCoroutine(FadeMusic(musicVolume, 0, timer));
     }
 
     /// <summary>

@@ -64,7 +64,7 @@ public class BallBigIce : Ball {
 
 	public void CheckLevelComplete()
 	{
-		if(collisionBalls[AuxClasses.BallType.BallIce].BallsCount() == 0)
+		if(collisionBalls[AuxClasses.BallType.BallFire].BallsCount() == 0)
 		{
 			Model.M.LevelComplete();
 		}

@@ -170,8 +170,6 @@ public class BallBlackHole : Ball
 
 		GoSpline spline			= new GoSpline(new Vector3[7] {endPos,begPos,endPos/2,begPos/2,endPos/4,begPos/4,Vector3.zero}, false);
 		
-		spline.closePath();
-		
 		return spline;
 	}
 	public override	void	StartGame()

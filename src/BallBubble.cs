@@ -37,8 +37,9 @@ public class BallBubble : Ball {
 			Ball ball = other.gameObject.GetComponent<Ball>();
 			
 			// Touching any non-bubble ball pops it. Bubbles only bump each other.
-			if(ball.ballInfo.ballType != AuxClasses.BallType.BallBubble)
+			if(isDestroyed != true && ball.ballInfo.ballType != AuxClasses.BallType.BallBubble)
 			{
+				isDestroyed = true;
 				BallDestroy(true);
 			}
 		}

@@ -26,7 +26,18 @@ public class Graph{
 	
 	public void RemoveNode( Ball ball )
 	{
+		GraphNode node;
+		if (Nodes.TryGetValue(ball, out node))
+			while (node.Links.Count > 0)
+				node.RemoveEdge(node.Links[0]);
 		Nodes.Remove(ball);
+		// A traversal starts from a ball that is still in the graph.
+		if (FirstNode == node)
+			foreach (GraphNode n in Nodes.Values)
+			{
+				FirstNode = n;
+				break;
+			}
 	}
 	
 	public void LinkBalls(Ball bal1, Ball bal2)
@@ -60,8 +71,8 @@ public class Graph{
 		
 		while(stack.Count > 0)
 		{	
-			FirstNode = stack.Pop();
-			foreach(GraphNode v in FirstNode.Links)
+			GraphNode node = stack.Pop();
+			foreach(GraphNode v in node.Links)
 			{
 				if(!v.Visited)
 				{

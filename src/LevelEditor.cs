@@ -28,7 +28,7 @@ public class LevelEditor : MonoBehaviour
     
 	
 	//PanelCollisionMenu
-	private SpriteText _amountOfBallsCollisions;
+	public SpriteText _amountOfBallsCollisions;
 	//Panel BasketBall
 	public SpriteText _basketBallCount;
 	public SpriteText _basketBallMiddlePartCount;

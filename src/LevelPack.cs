@@ -57,7 +57,7 @@ public class LevelPack : MonoBehaviour {
 	public IDictionary<string,List<int>> BalanceStars = new Dictionary<string,List<int>>(); 
 	
 	/// <summary>
-	/// Registry of live groups; each adds itself in Start and nothing here removes it.
+	/// Registry of live groups; each adds itself in Start and removes itself when destroyed.
 	/// </summary>
 	public static List<LevelPack> levelPack_array = new List<LevelPack>();
 	
@@ -371,7 +371,7 @@ public class LevelPack : MonoBehaviour {
 		
 		// Tilts the group 10 degrees off its rest angle so the ping-pong rotation swings between
 		// +10 and -10.
-		center.transform.Rotate(new Vector3(0,0,begRot.z + 10f),Space.Self);
+		center.transform.Rotate(new Vector3(0,0,10f),Space.Self);
 		
 		// Iterations of -1 loop forever; these tweens only end through StopTweening.
 		_tweenPos = Go.to(All, 0.8f, new GoTweenConfig()
@@ -592,5 +592,10 @@ public class LevelPack : MonoBehaviour {
 	{
 		Messenger.RemoveListener(GuiEvents.StopLevelPack, StopLevelPack);
 		Messenger.RemoveListener(GuiEvents.SelectLevelBringIn, UpdateStarsPackInfo);
+	}
+	
+	void OnDestroy()
+	{
+		LevelPack.levelPack_array.Remove(this);
 	}
 }

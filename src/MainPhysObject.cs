@@ -212,7 +212,7 @@ public class MainPhysObject : MonoBehaviour
 	
 	void AddRigidBody()
 	{
-		Rigidbody rb = (Rigidbody)gameObject.AddComponent("Rigidbody");
+		Rigidbody rb = rigidbody ? rigidbody : (Rigidbody)gameObject.AddComponent("Rigidbody");
 
 		rb.useGravity = false;
 		rb.mass = 100f;
@@ -264,8 +264,9 @@ public class MainPhysObject : MonoBehaviour
         MainPhysObject socket = null;
         GameObject go = hit.transform.gameObject;
         // The parent's component is checked first; the hit object's own component is used only
-        // when the parent has none, and a hit without a parent throws.
-        socket = go.transform.parent.GetComponent<MainPhysObject>();
+        // when there is no parent or the parent has none.
+        if (go.transform.parent)
+            socket = go.transform.parent.GetComponent<MainPhysObject>();
         if (socket == null)
         {
             socket = go.GetComponent<MainPhysObject>();

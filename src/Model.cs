@@ -161,7 +161,7 @@ public class Model : MonoBehaviour
         Application.Quit();
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {

@@ -111,7 +111,7 @@ public class RotateScene : MonoBehaviour {
 			JoystickRB.rigidbody.angularVelocity =  RbAngleVelocity;
 			// Per-frame step is the rigidbody's z angle change since the last frame, so the scene
 			// follows the physics body rather than the raw input.
-			Velocity.z = JoystickRB.eulerAngles.z - tmpVelocityZ;
+			Velocity.z = Mathf.DeltaAngle(tmpVelocityZ, JoystickRB.eulerAngles.z);
             
 			RotateSound ();
 
@@ -140,7 +140,7 @@ public class RotateScene : MonoBehaviour {
 
 			RbAngleVelocity = Vector3.forward *Time.deltaTime*8*deltaAngle;
 			JoystickRB.rigidbody.angularVelocity =  RbAngleVelocity;
-			Velocity.z = JoystickRB.eulerAngles.z - tmpVelocityZ;
+			Velocity.z = Mathf.DeltaAngle(tmpVelocityZ, JoystickRB.eulerAngles.z);
             
 			RotateSound ();
 
@@ -169,7 +169,7 @@ public class RotateScene : MonoBehaviour {
 				
 				RbAngleVelocity = Vector3.forward *Time.deltaTime*8*dd;
 				JoystickRB.rigidbody.angularVelocity =  RbAngleVelocity;
-				Velocity.z = JoystickRB.eulerAngles.z - tmpVelocityZ;
+				Velocity.z = Mathf.DeltaAngle(tmpVelocityZ, JoystickRB.eulerAngles.z);
 				
 				RotateSound ();
 

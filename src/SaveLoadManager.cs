@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// Holds static dictionaries keyed by world name ("Egypt", "UnderWater", "Ice"). Start fills them
-/// with Add, so a second instance of this component would throw on the duplicate keys.
+/// Holds static dictionaries keyed by world name ("Egypt", "UnderWater", "Ice"). Start empties and
+/// fills them again each time the scene holding this component is loaded.
 /// </summary>
 public class SaveLoadManager : MonoBehaviour
 {
@@ -28,6 +28,8 @@ public class SaveLoadManager : MonoBehaviour
 	void Start(){
 		Debug.Log("Path to Editor file");
 		Debug.Log(prefixDataPath + "/EgyptLevelEditor.txt");
+		WorldLevels.Clear();
+		WorldLevelsData.Clear();
 		// A level file in persistent storage takes precedence. Without one, the layout shipped
 		// under Resources with the same base name is used, and "{}" serves as the empty fallback.
 		if (System.IO.File.Exists((prefixDataPath + "/EgyptLevelEditor.txt")) == true)

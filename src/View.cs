@@ -205,9 +205,10 @@ public class View : MonoBehaviour
     }
 
     public void StartTimer() {
-        // Stops any warning still running, then resets display, colors and the warning flag for a
-        // fresh run.
+        // Stops any warning still running, its pulse included, then resets display, colors and the
+        // warning flag for a fresh run.
         StopCoroutine("ChangeColor");
+        StopTextTween();
         View.V.TimerMinute = string.Format("{0:D1}", 0); ;
         View.V.TimerSeconds = string.Format("{0:D2}", 0);
         Model.M.playTime = 0;

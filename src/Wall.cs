@@ -39,8 +39,8 @@ public class Wall : MainPhysObject {
         MiddleWallWidth = Walll.GetComponent<BoxCollider>().size.y * mainScale;
         WallEnd2Width = WallEnd2.GetComponent<BoxCollider>().size.y * mainScale;
 
-        // Pool of 20 pieces. Other worlds break at once and leave it empty. Drawing more than 20
-        // pieces would index past the list.
+        // Pool of 20 pieces. Other worlds break at once and leave it empty. A longer gap is drawn
+        // with the 20 pieces only.
         for (int i = 0; i < 20; i++) {
             GameObject g;
             if (Model.world == World.UnderWater) {
@@ -158,6 +158,7 @@ public class Wall : MainPhysObject {
         if (MiddleWallDistance <= 0.01f) {
             count = 0;
         }
+        count = Mathf.Min(count, MiddleWalls.Count);
 
         // Hides surplus pieces from the top down, indices count to MiddleWallCount-1.
         if (MiddleWallCount > count) {
@@ -197,6 +198,7 @@ public class Wall : MainPhysObject {
         if (MiddleWallDistance <= 0.01f) {
             count = 0;
         }
+        count = Mathf.Min(count, MiddleWalls.Count);
 
         if (MiddleWallCount > count) {
             for (int i = MiddleWallCount; i > count; i--) {

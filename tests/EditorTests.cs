@@ -106,11 +106,13 @@ public class EditorTests
     }
 
     [Fact]
-    public void StarTimesAndRotateSensorAreSet()
+    public void StarTimesRotateSensorAndCollisionCountAreSet()
     {
         string data = PlayerRun.NewData();
         string output = Edit(data, "tap TimerStarsButton; wait 0.2; +Timer5Star/Plus; show; pick 382.4 705.6; show; " +
-            "tap RotateSensorButton; wait 0.2; +RotateSensor/Plus; show; tap TestLevelButton; wait 0.5");
+            "tap RotateSensorButton; wait 0.2; +RotateSensor/Plus; show; " +
+            "+AmountOfBallsCollisions/Plus; +AmountOfBallsCollisions/Plus; +AmountOfBallsCollisions/Minus; show; tap TestLevelButton; wait 0.5");
+        Assert.Contains("AmountOfBallsCollisions/Value=\"1\"", PlayerRun.After(output, "> show"));
         Assert.Contains("Timer5Star/Value=\"041\" Timer4Star/Value=\"044\" Timer3Star/Value=\"047\" Timer2Star/Value=\"050\" Timer1Star/Value=\"053\"", output);
         Assert.Contains("Timer2Star/Value=\"050\" Timer1Star/Value=\"075\"", output);
         Assert.Contains("RotateSensor/Value=\"001\"", output);
@@ -129,6 +131,20 @@ public class EditorTests
         Assert.Matches("\"Wall_1\":.*\"Box_-?\\d+\":{\"position\":\\[1.8333,-1.75,0.001\\]", lines[1]);
         Assert.DoesNotContain("Box_", lines[2]);
         Assert.Contains("\"TimerStars\":{\"1\":16,\"2\":13,\"3\":10,\"4\":7,\"5\":4}", lines[1]);
+    }
+
+    // An UnderWater wall is drawn with at most its 20 middle pieces: its end still drags.
+    [Fact]
+    public void LongUnderWaterWallEndDrags()
+    {
+        string data = PlayerRun.NewData();
+        PlayerRun.WriteProgress(data, "Egypt", (0, "{\"smallsp\":300}"));
+        PlayerRun.WriteLevels(data, "UnderWater", (2, "{" + PlayerRun.Obj("Wall_1", 0, 0, 0.5f, extra: "," + PlayerRun.Obj("MiddleWall", 0, 0) + ","
+            + PlayerRun.Obj("WallCircl1", 0, 6, angle: 180) + "," + PlayerRun.Obj("WallCircl2", 0, -6)) + "}"));
+        string output = PlayerRun.Play(data, PlayerRun.ToWorld("UnderWater").Concat(C("tap EditorModeCheckBox; tap 2; wait 1; " +
+            "press Wall_1/WallCircl2/WallEnd2; point 512 420; wait 0.1; point 560 420; wait 0.1; release; wait 0.3; tap TestLevelButton; wait 0.5")).ToArray());
+        Assert.DoesNotContain("error:", output);
+        Assert.Contains("\"WallCircl2\":{\"position\":[1,0.625,0]", File.ReadAllLines(Path.Combine(data, "UnderWaterLevelEditor.txt"))[2]);
     }
 
     // Saved in one run, loaded back in the next from the data folder; then Clear all.

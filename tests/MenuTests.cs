@@ -165,17 +165,8 @@ public class PurchaseTests
         PlayerRun.WriteLevels(data, "Egypt", (2, "{\"BallBlackHole_1\":{\"position\":[2,0,0],\"eulerAngles\":[0,0,0],\"localScale\":[1,1,1]},"
             + MenuTests.Ball.Substring(1)));
         var output = new System.Text.StringBuilder();
-        Action<string> keep = EngineHost.Output;
-        EngineHost.Reset();
-        SaveLoadManager.WorldLevels.Clear();
-        SaveLoadManager.WorldLevelsData.Clear();
-        EngineHost.Output = l => output.AppendLine(l);
-        try
+        PlayerRun.InProcess(data, output, () =>
         {
-            EngineHost.PersistentDataPath = data;
-            MainScene.Register();
-            Application.LoadLevel("loadMain");
-            EngineHost.Step();
             foreach (string c in PlayerRun.ToWorld("Egypt").Append("tap 2").Append("wait 1")) Commands.Do(c);
             foreach (string sku in MenuTests.Skus)
                 AmazonIAPManager.RaisePurchaseSuccessful(new AmazonReceipt(sku));
@@ -191,14 +182,6 @@ public class PurchaseTests
             Assert.DoesNotContain("BallBlackHole_1", output.ToString());
             Assert.Contains("BallBlue_1", output.ToString());
             Assert.Contains("\"blackholessp_click\":9", MenuTests.Line(data, "Egypt", 0));
-        }
-        finally
-        {
-            // Destroyed objects drop their Messenger listeners (OnDisable), for the next in-process test.
-            foreach (GameObject g in EngineHost.SceneObjects.ToArray()) if (g && g.transform.parent == null) UnityEngine.Object.Destroy(g);
-            EngineHost.Step();
-            EngineHost.Reset();
-            EngineHost.Output = keep;
-        }
+        });
     }
 }

@@ -108,6 +108,19 @@ public class PlayTests
         foreach (string kept in new[] { "BallRed_4", "BallRed_6", "Box_7" }) Assert.Contains(kept, end);
     }
 
+    // Blue 2 touched blue 4, which the bomb takes with blue 5: blue 2 and 3, apart, are no group.
+    [Fact]
+    public void BombedBallsLeaveTheirGroup()
+    {
+        string output = PlayLevel(2, string.Join(",", Obj("BallBomb_1", 0, 0, 1, 0, ",\"bombTimer\":1,\"XplosiveRadius\":3,\"isFree\":false"),
+            Obj("BallBlue_2", 3.9f, 0), Obj("BallBlue_3", -4, 3), Obj("BallBlue_4", 3, 0), Obj("BallBlue_5", 0, -2), Obj("BallYellow_6", -5, -3), Obj("BallYellow_7", 5, -3)),
+            "tap BallBomb_1", "wait 3", "show");
+        string end = PlayerRun.After(output, "> tap BallBomb_1");
+        Assert.Contains("sound: boom_bomb", end);
+        Assert.DoesNotContain("balls_glowing", end);
+        foreach (string kept in new[] { "BallBlue_2", "BallBlue_3" }) Assert.Contains(kept, end);
+    }
+
     // A ball that comes into a black hole spirals in; only in a metal-ball level is it destroyed (the liquid rises).
     [Theory]
     [InlineData("BallMetall", "1 of 2")]
@@ -118,7 +131,7 @@ public class PlayTests
             "move " + ball + "_2 1.5 0", "wait 0.5", "show", "wait 2", "show");
         string[] shows = PlayerRun.After(output, "> move").Split("> show");
         Assert.Contains("sound: spacehole_suck", shows[0]);
-        Assert.Contains("BallBlackHole_1 (0, 0) 0° x2\n    " + ball + "_2 (-0.41, 0) x0.", shows[1].Replace("\r", ""));
+        Assert.Contains("BallBlackHole_1 (0, 0) 0° x2\n    " + ball + "_2 (0.3, 0) x0.", shows[1].Replace("\r", ""));
         Assert.Contains("hud: liquid " + liquid, shows[2]);
         Assert.DoesNotContain("LevelComplete", output);
     }

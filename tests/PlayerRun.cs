@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using UnityEngine;
 
 // Starts the player as its own process, as `dotnet run --project stubs/Player` does, types the
 // commands and gives back what it printed.
@@ -73,6 +75,30 @@ static class PlayerRun
     {
         int start = output.IndexOf(from, StringComparison.Ordinal);
         return output.Substring(start, output.LastIndexOf(to, StringComparison.Ordinal) - start);
+    }
+
+    // Runs the body with the player in this process, from the first scene, its lines kept in
+    // `output`; then destroys the scene, so that its objects drop their Messenger listeners.
+    public static void InProcess(string data, StringBuilder output, Action body)
+    {
+        Action<string> keep = EngineHost.Output;
+        EngineHost.Reset();
+        EngineHost.Output = l => output.AppendLine(l);
+        try
+        {
+            EngineHost.PersistentDataPath = data;
+            MainScene.Register();
+            Application.LoadLevel("loadMain");
+            EngineHost.Step();
+            body();
+        }
+        finally
+        {
+            foreach (GameObject g in EngineHost.SceneObjects.ToArray()) if (g && g.transform.parent == null) UnityEngine.Object.Destroy(g);
+            EngineHost.Step();
+            EngineHost.Reset();
+            EngineHost.Output = keep;
+        }
     }
 
     // The lines printed after the last line that holds `marker`.

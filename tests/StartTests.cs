@@ -115,3 +115,26 @@ public class Ortho2dCameraTests
         Assert.Equal(384f, camera.orthographicSize);
     }
 }
+
+// The Main scene loaded a second time, as on a return to it: the game's statics start afresh.
+[Collection("engine")]
+public class MainAgainTests
+{
+    [Fact]
+    public void MainLoadedAgainReadsProgressAgainAndKeepsOnlyItsLevelPacks()
+    {
+        string data = PlayerRun.NewData();
+        var output = new System.Text.StringBuilder();
+        PlayerRun.InProcess(data, output, () =>
+        {
+            EngineHost.Run(1);
+            PlayerRun.WriteProgress(data, "Ice", (0, "{\"Completed\":3}"));
+            Application.LoadLevel("Main");
+            EngineHost.Run(1);
+            Assert.DoesNotContain("error:", output.ToString());
+            Assert.Equal(3, SaveLoadManager.GetCompletedLevels());
+            Assert.Equal(3, LevelPack.levelPack_array.Count);
+            Assert.All(LevelPack.levelPack_array, lp => Assert.True(lp));
+        });
+    }
+}

@@ -26,6 +26,7 @@ public static class EditorScene
         B.Button("RotateSensorButton", m, le, "ShowRotateSensorPanel", -2f, -7.4f, 1.2f, 0.6f);
         le._selectedObjectSizeWidth = B.Text("SizeWidth", m, "0.0", 5f, -7.4f);
         le._selectedObjectSizeHeight = B.Text("SizeHeight", m, "0.0", 5.8f, -7.4f);
+        le._amountOfBallsCollisions = Stepper("AmountOfBallsCollisions", m, le, "AmountOfBallsCollisionsEditor", 7f, -7.4f, "0");
         le.Scroll_Egypt = Scroll("Scroll_Egypt", t, le);
         le.Scroll_UnderWater = Scroll("Scroll_UnderWater", t, le);
         le.Scroll_Ice = Scroll("Scroll_Ice", t, le);
