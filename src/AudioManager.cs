@@ -208,7 +208,7 @@ public class AudioManager : MonoBehaviour {
         foreach (string s in sounds.Keys)
             lastSoundsTime.Add(s, Time.time);
     }
-    public void ALlSoundOnOff(bool state)
+    public void AllSoundOnOff(bool state)
     {
         playSound = state;
         // Turning sound off also disables the music source. Turning it on restarts the music from

@@ -146,7 +146,7 @@ public class Ball : BallPhysObject
 	/// <summary>
 	/// Uses the x scale only, so it assumes uniform scaling.
 	/// </summary>
-	public float GetBallRAdius()
+	public float GetBallRadius()
 	{
 		return gameObject.GetComponent<SphereCollider>().radius * transform.localScale.x;
 	}
@@ -175,11 +175,11 @@ public class Ball : BallPhysObject
 	public virtual void BallOutOffCannon()
 	{
 		// The ball is reparented to the scene 0.06 s after leaving the cannon.
-		Invoke("ChangeBallMass", 0.06f);
+		Invoke("MoveBallToScene", 0.06f);
 		StartGame();
 	}
 	
-	public virtual void ChangeBallMass()
+	public virtual void MoveBallToScene()
 	{
 		transform.parent = Model.scene.transform;
 	}

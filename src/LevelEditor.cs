@@ -203,9 +203,9 @@ public class LevelEditor : MonoBehaviour
 	}
 	public void LoadFromBallMagnetToEditorPanel()
 	{
-		BallMagnet bb = selectedObject.GetComponent<BallMagnet>();
+		BallMagnet magnet = selectedObject.GetComponent<BallMagnet>();
 		
-		IsFreeBallMagnet = bb.isFree;
+		IsFreeBallMagnet = magnet.isFree;
 
 	}
 	
@@ -892,9 +892,9 @@ public class LevelEditor : MonoBehaviour
 	
 	public void LoadFromBallStopToEditorPanel()
 	{
-		BallStop bb = selectedObject.GetComponent<BallStop>();
+		BallStop ballStop = selectedObject.GetComponent<BallStop>();
 		
-		IsFreeBallStop = bb.isFree;
+		IsFreeBallStop = ballStop.isFree;
 	}
 	public void LoadFromBallBombToEditorPanel()
 	{
@@ -936,10 +936,10 @@ public class LevelEditor : MonoBehaviour
 	
 	public void LoadFromDoorToEditorPanel()
 	{
-		Door bb = selectedObject.GetComponent<Door>();
+		Door door = selectedObject.GetComponent<Door>();
 		
-		DoorOpen = bb.doorOpen;
-		DoorTimer = bb.timeToOpen;
+		DoorOpen = door.doorOpen;
+		DoorTimer = door.timeToOpen;
 
 	}
 	//UI RGB color
@@ -1008,18 +1008,18 @@ public class LevelEditor : MonoBehaviour
 				case "Red":	
 					// The sum is computed as int and clamped before the byte cast, so 255 + 1
 					// stays at 255 instead of wrapping to 0.
-					color.r = (byte) CuteColor(color.r + System.Convert.ToInt32(IncDecDelta(1.0f)));
+					color.r = (byte) ClampColor(color.r + System.Convert.ToInt32(IncDecDelta(1.0f)));
 					redColor = color.r;
 					RedSlider.Value = (float)redColor/255.0f;
 					break;
 
 				case "Green":	
-					color.g = (byte) CuteColor(color.g + System.Convert.ToInt32(IncDecDelta(1.0f)));
+					color.g = (byte) ClampColor(color.g + System.Convert.ToInt32(IncDecDelta(1.0f)));
 					greenColor = color.g;
 					GreenSlider.Value = (float)greenColor/255.0f;
 					break;
 				case "Blue":	
-					color.b = (byte) CuteColor(color.b + System.Convert.ToInt32(IncDecDelta(1.0f)));
+					color.b = (byte) ClampColor(color.b + System.Convert.ToInt32(IncDecDelta(1.0f)));
 					blueColor = color.b;
 					BlueSlider.Value = (float)blueColor/255.0f;
 					break;
@@ -1039,7 +1039,7 @@ public class LevelEditor : MonoBehaviour
 	/// <summary>
 	/// Clamps a channel value to 0..255. For example, -1 gives 0 and 256 gives 255.
 	/// </summary>
-	private int CuteColor(int value){
+	private int ClampColor(int value){
 		if(value < 0)
 			return 0;
 			

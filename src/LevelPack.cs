@@ -65,7 +65,7 @@ public class LevelPack : MonoBehaviour {
 	/// Returns the first registered group whose level range contains levelNum, or null when none
 	/// does.
 	/// </summary>
-	public static LevelPack GetLevelPackIdByLvlNumber(int levelNum)
+	public static LevelPack GetLevelPackByLvlNumber(int levelNum)
 	{
 		LevelPack lp = null;
 		foreach(LevelPack go in LevelPack.levelPack_array)

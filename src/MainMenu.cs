@@ -79,7 +79,7 @@ public class MainMenu : MonoBehaviour
 	{
 		AudioManager.A.OnSound("button_click", 1f);
 		bool enableSound = (SoundButton.StateNum == 0 ? true : false);
-        AudioManager.A.ALlSoundOnOff(enableSound);
+        AudioManager.A.AllSoundOnOff(enableSound);
 	}
 	
 	public void OnCreditsButtonClick()

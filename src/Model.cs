@@ -570,7 +570,7 @@ public class Model : MonoBehaviour
             lp.UpdateStarsPackInfo();
         }
 
-        LevelPack currentLevelPack = LevelPack.GetLevelPackIdByLvlNumber(CurrentLevel + 1);
+        LevelPack currentLevelPack = LevelPack.GetLevelPackByLvlNumber(CurrentLevel + 1);
         if (currentLevelPack.isLevelPackClosed) return false;
 
         return true;

@@ -403,15 +403,15 @@ public class SaveLoadManager : MonoBehaviour
 	public static Dictionary<string, object> SerializeBallStop(GameObject GO)
 	{
 		Dictionary<string, object> objects = SerializeSimpleObject(GO);
-		BallStop mybjStop = GO.GetComponent(typeof(BallStop)) as BallStop;
-		objects.Add("isFree", mybjStop.isFree);
+		BallStop myStop = GO.GetComponent(typeof(BallStop)) as BallStop;
+		objects.Add("isFree", myStop.isFree);
 		return objects;
 	}
 	public static Dictionary<string, object> SerializeBallMagnet(GameObject GO)
 	{
 		Dictionary<string, object> objects = SerializeSimpleObject(GO);
-		BallMagnet mybjMagnet = GO.GetComponent(typeof(BallMagnet)) as BallMagnet;
-		objects.Add("isFree", mybjMagnet.isFree);
+		BallMagnet myMagnet = GO.GetComponent(typeof(BallMagnet)) as BallMagnet;
+		objects.Add("isFree", myMagnet.isFree);
 		return objects;
 	}
 	/// <summary>
@@ -636,15 +636,15 @@ public class SaveLoadManager : MonoBehaviour
 	public static Dictionary<string, object> DeSerializeBallStop(GameObject GO)
 	{
 		Dictionary<string, object> objects = DeSerializeSimpleObject(GO);
-		BallStop mybjStop = GO.GetComponent(typeof(BallStop)) as BallStop;
-		mybjStop.isFree = GetBool(objects, "isFree");
+		BallStop myStop = GO.GetComponent(typeof(BallStop)) as BallStop;
+		myStop.isFree = GetBool(objects, "isFree");
 		return objects;
 	}
 	public static Dictionary<string, object> DeSerializeBallMagnet(GameObject GO)
 	{
 		Dictionary<string, object> objects = DeSerializeSimpleObject(GO);
-		BallMagnet mybjMagnet = GO.GetComponent(typeof(BallMagnet)) as BallMagnet;
-		mybjMagnet.isFree = GetBool(objects, "isFree");
+		BallMagnet myMagnet = GO.GetComponent(typeof(BallMagnet)) as BallMagnet;
+		myMagnet.isFree = GetBool(objects, "isFree");
 		return objects;
 	}
 	#endregion

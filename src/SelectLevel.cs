@@ -93,7 +93,7 @@ public class SelectLevel : MonoBehaviour {
 		foreach (UIPanel panel in panels)
             panel.BringIn();
 			
-		StartCoroutine("ClickLevelPack", LevelPack.GetLevelPackIdByLvlNumber(Model.CurrentLevel));
+		StartCoroutine("ClickLevelPack", LevelPack.GetLevelPackByLvlNumber(Model.CurrentLevel));
 		
 		AdWhirl.CreateBanner();
     }

@@ -13,7 +13,7 @@ public class View : MonoBehaviour
     public tk2dTextMesh _timerMinute, _timerSeconds, _timeLevelComplete, _scoreLevelComplete, _starsLevelComplete;
     public static Camera MainCamera, SceneCamera;
     public SpriteText FPSValue;
-    public float TTTTTT;
+    public float currentRedColor;
     public GameObject[] stars = new GameObject[5];
 
     private float updateInterval = 0.5f;
@@ -24,7 +24,7 @@ public class View : MonoBehaviour
     private int seconds;
     private bool timerStarted;
     private float startTime;
-    private float tmpfloat;
+    private float elapsedSeconds;
     private bool redColorChanged;
     public static Transform sceneCameraTransform;
     private GoTween _tweenScaleMin;
@@ -104,10 +104,10 @@ public class View : MonoBehaviour
         if (timerStarted) {
             // Ceil makes the first partial second show as 1. playTime only grows, and the return
             // skips the UI refresh while the whole second is unchanged.
-            tmpfloat = Mathf.Ceil(Time.time - startTime);
+            elapsedSeconds = Mathf.Ceil(Time.time - startTime);
 
-            if (Model.M.playTime < tmpfloat) {
-                Model.M.playTime = tmpfloat;
+            if (Model.M.playTime < elapsedSeconds) {
+                Model.M.playTime = elapsedSeconds;
             }
             else {
                 return;
@@ -169,7 +169,7 @@ public class View : MonoBehaviour
         float totalsec = (Model.timerStars[1] - Model.timerStars[5]);
         float redColor = 1f;
         while (redColor > 0.1f) {
-            TTTTTT = redColor;
+            currentRedColor = redColor;
             AudioManager.A.OnSound("timeout", false, 1f, 0.3f);
             redColor -= 1f / totalsec;
             _timerSeconds.color = GetRedColor(redColor);

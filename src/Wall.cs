@@ -58,7 +58,7 @@ public class Wall : MainPhysObject {
         }
 
         Calculate();
-        DrawSpite();
+        DrawSprite();
     }
 
     public override Vector3 ObjectEditorPosition() {
@@ -88,7 +88,7 @@ public class Wall : MainPhysObject {
             transformToDrag.position = (Vector3)MyController.MouseScenePos + (Vector3)delta;
             // Recomputed every frame so the middle follows a moved end.
             Calculate();
-            DrawSpite();
+            DrawSprite();
             transformToDrag.position = Tools.ShiftToZ(transformToDrag.position, zDistance);
             yield return null;
         }
@@ -130,13 +130,13 @@ public class Wall : MainPhysObject {
         MiddleWallDistance = localDirection.magnitude - WallEnd2Width * 2;
     }
 
-    public void DrawSpite() {
+    public void DrawSprite() {
         if (Model.world == World.UnderWater) {
-            DrawSpite_UnderWater();
+            DrawSprite_UnderWater();
             return;
         }
         else if (Model.world == World.Ice) {
-            DrawSpite_Ice();
+            DrawSprite_Ice();
             return;
         }
 
@@ -150,7 +150,7 @@ public class Wall : MainPhysObject {
 
     }
 
-    public void DrawSpite_UnderWater() {
+    public void DrawSprite_UnderWater() {
         Walll.SetActiveRecursively(false);
         // Ceil makes the last piece overlap: 4 / 1.4 gives 3 pieces. A gap of 0.01 or less, or a
         // negative one, draws none.
@@ -190,9 +190,9 @@ public class Wall : MainPhysObject {
     }
 
     /// <summary>
-    /// Same layout as DrawSpite_UnderWater.
+    /// Same layout as DrawSprite_UnderWater.
     /// </summary>
-    public void DrawSpite_Ice() {
+    public void DrawSprite_Ice() {
         Walll.SetActiveRecursively(false);
         var count = (int)Mathf.Ceil(MiddleWallDistance / MiddleWallWidth);
         if (MiddleWallDistance <= 0.01f) {
