@@ -168,9 +168,7 @@ public class BallBlackHole : Ball
 		Vector3 endPos			= begPos;
 		endPos.Set(endPos.x *(-1),endPos.y*(-1),-0.1f);
 
-		GoSpline spline			= new GoSpline(new Vector3[7] {endPos,begPos,endPos/2,begPos/2,endPos/4,begPos/4,Vector3.zero}, false);
-		
-		return spline;
+		return new GoSpline(new Vector3[7] {endPos,begPos,endPos/2,begPos/2,endPos/4,begPos/4,Vector3.zero}, false);
 	}
 	public override	void	StartGame()
 	{

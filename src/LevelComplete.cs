@@ -81,8 +81,7 @@ public class LevelComplete : MonoBehaviour {
 	
 	IEnumerator ShowStars()
 	{
-		int _iStars = 0;
-		_iStars = GetStarsByTime(Model.M.playTime);
+		int _iStars = GetStarsByTime(Model.M.playTime);
 		yield return null;
 		if(_iStars == 0) _iStars = 1;
 		for(int i = 0; i < _iStars; i++)

@@ -233,9 +233,7 @@ public class LevelPack : MonoBehaviour {
 	/// </summary>
 	public void UpdateStarsPackInfo()
 	{
-		int stars = 0;
-		
-		stars = SaveLoadManager.GetStarsInWorld_ByRange(Model.PrefixLoadLevel, starsFrom, starsTo);
+		int stars = SaveLoadManager.GetStarsInWorld_ByRange(Model.PrefixLoadLevel, starsFrom, starsTo);
 		
 		starsCollectedInGroup_Text.Text = stars.ToString();
 		

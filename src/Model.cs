@@ -637,15 +637,13 @@ public class Model : MonoBehaviour
     public void CalcMaxLastZOrder()
     {
         LevelEditor.lastZOrder = 0;
-        Transform tmpTransform;
 
         MainPhysObject[] physObjects = scene.transform.GetComponentsInChildren<MainPhysObject>();
         foreach (MainPhysObject p in physObjects)
         {
-            tmpTransform = p.transform;
-            if (tmpTransform.position.z < (Single)LevelEditor.lastZOrder)
+            if (p.transform.position.z < LevelEditor.lastZOrder)
             {
-                LevelEditor.lastZOrder = tmpTransform.position.z;
+                LevelEditor.lastZOrder = p.transform.position.z;
             }
         }
     }

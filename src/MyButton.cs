@@ -143,9 +143,7 @@ public class MyButton : MonoBehaviour
 	//*****************************************************
 	GoSpline GetSPline(Vector3[] vecs)
 	{
-		GoSpline path = null;
-		path = new GoSpline(vecs, true);
-		return path;
+		return new GoSpline(vecs, true);
 	}
 	//*****************************************************
 	//***********************

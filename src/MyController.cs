@@ -56,11 +56,9 @@ public class MyController : MonoBehaviour
 	{
 		get
 		{
-			RaycastHit[] hit;
             // Casts along +Z from the cursor's world point and, unlike the single raycasts,
             // ignores layerMask.
-            hit = Physics.RaycastAll(View.MainCamera.ScreenToWorldPoint(Input.mousePosition), Vector3.forward, 300);
-			return hit;
+            return Physics.RaycastAll(View.MainCamera.ScreenToWorldPoint(Input.mousePosition), Vector3.forward, 300);
 		}
 	}
 	//**************************

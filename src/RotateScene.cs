@@ -233,8 +233,7 @@ public class RotateScene : MonoBehaviour {
         // The velocity starts at zero on every call, so this gives a single damped step, not a
         // continuing smooth motion.
         float v = 0f;
-        float f2 = Mathf.SmoothDampAngle(from, to, ref v, time);
-        return f2;
+        return Mathf.SmoothDampAngle(from, to, ref v, time);
     }
 
     bool IsAngleBetween(float from, float to, float angle) {

@@ -274,10 +274,8 @@ public class SaveLoadManager : MonoBehaviour
 	}
 	public static int GetBuyedStars()
 	{
-		int starsInThisLavel = 0;
 		// "blackholessp_click" is not part of this sum and is read separately below.
-		starsInThisLavel = SaveLoadManager.GetInt(BuyedStarsDictionary, "smallsp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "mediumsp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "largesp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "tappoints") + SaveLoadManager.GetInt(BuyedStarsDictionary, "blackholessp");
-		return starsInThisLavel;
+		return SaveLoadManager.GetInt(BuyedStarsDictionary, "smallsp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "mediumsp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "largesp") + SaveLoadManager.GetInt(BuyedStarsDictionary, "tappoints") + SaveLoadManager.GetInt(BuyedStarsDictionary, "blackholessp");
 	}
 	public static int GetBlackholesspClicks()
 	{
@@ -466,8 +464,7 @@ public class SaveLoadManager : MonoBehaviour
 		float y = (float)Convert.ToDouble(li[1]);
 		float z = (float)Convert.ToDouble(li[2]);
 		
-		Vector3 vect = new Vector3(x,y,z);
-		return vect;
+		return new Vector3(x,y,z);
 	}
 	#endregion
 	#region DeSerialize

@@ -257,8 +257,7 @@ public class View : MonoBehaviour
 
         if (timeleft <= 0.0) {
             float fps = accum / frames;
-            string format = System.String.Format("{0:F2}", fps);
-            FPSValue.Text = format;
+            FPSValue.Text = System.String.Format("{0:F2}", fps);
             timeleft = updateInterval;
             accum = 0.0f;
             frames = 0;
