@@ -149,7 +149,7 @@ public class LevelEditor : MonoBehaviour
 			BombTimer = timer;
 			selectedObject.GetComponent<BallBomb>().bombTimer= BombTimer;
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -163,7 +163,7 @@ public class LevelEditor : MonoBehaviour
 			selectedObject.GetComponent<BallBomb>().XplosiveRadius= XplosiveRadius;
 			
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 
@@ -591,7 +591,7 @@ public class LevelEditor : MonoBehaviour
 			
 			selectedObject.GetComponent<Cannon>().cannonRotateInfo.shootForce= shootForce;
 			
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -609,7 +609,7 @@ public class LevelEditor : MonoBehaviour
 			
 			selectedObject.GetComponent<Cannon>().cannonRotateInfo.shootCount= shootCount;
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -625,7 +625,7 @@ public class LevelEditor : MonoBehaviour
 			
 			selectedObject.GetComponent<Cannon>().cannonRotateInfo.shootInterval= shootInterval;
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -648,7 +648,7 @@ public class LevelEditor : MonoBehaviour
 			
 			selectedObject.GetComponent<Cannon>().cannonRotateInfo.cannonRotationSpeed= this.RotationSpeed;
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -791,7 +791,7 @@ public class LevelEditor : MonoBehaviour
 			selectedObject.GetComponent<MainPhysObject>().RotationSpeed = rot;
 
 			simpleObjectRotationSpeed = rot;
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -807,7 +807,7 @@ public class LevelEditor : MonoBehaviour
 			
 			basketBallCount = count;
 			
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 
@@ -832,7 +832,7 @@ public class LevelEditor : MonoBehaviour
 			
 			basketBallMiddlePartCount = count;
 			selectedObject.GetComponent<Basket>().ChangeHeightBasket();
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 
@@ -928,7 +928,7 @@ public class LevelEditor : MonoBehaviour
 			DoorTimer = timer;
 			selectedObject.GetComponent<Door>().timeToOpen= DoorTimer;
 
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	
@@ -1398,7 +1398,7 @@ public class LevelEditor : MonoBehaviour
 			
 			MoveUpDownInZ = Z;
 			selectedObject.transform.position = Tools.ShiftToZ(selectedObject.transform.position, Z);
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 		}
 	}
 	

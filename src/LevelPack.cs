@@ -411,7 +411,7 @@ public class LevelPack : MonoBehaviour {
 		Go.to(All, 0.2f, new GoTweenConfig()
 			.localPosition(Vector3.zero)
 			.setEaseType(GoEaseType.Linear));
-		yield return new WaitForSeconds(0.2f);
+		yield return Model.waitSec_02;
 	}
 	
 	/// <summary>

@@ -133,7 +133,7 @@ public class MainPhysObject : MonoBehaviour
 			transform.localScale = Tools.ReScaleVector(transform.localScale, (Vector3)vectorSize);
 			LevelEditor.LE.selectedObjectSize = (Vector2)transform.localScale;
 			// Rescales only every 0.2 seconds while the button is held.
-			yield return new WaitForSeconds(0.2f); 
+			yield return Model.waitSec_02; 
     	}
     	yield return null;
 	}

@@ -433,7 +433,7 @@ public class Model : MonoBehaviour
 
         gameStarted = true;
 
-        UnityEngine.Physics.gravity = -View.sceneCameraTransform.up * 20;
+        UnityEngine.Physics.gravity = -View.sceneCameraTransform.up * rotateScene.gravity;
     }
 
     public static void StopGame()

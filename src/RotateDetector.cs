@@ -58,7 +58,7 @@ public class RotateDetector : MonoBehaviour
 		
 		while(true)
 		{
-			yield return new WaitForSeconds(0.2f);
+			yield return Model.waitSec_02;
 			// DeltaAngle gives a signed angle from -180 to 180, so 350° reads as -10 and tilt in
 			// either direction counts.
 			angle = Mathf.DeltaAngle(0, View.sceneCameraTransform.eulerAngles.z);

@@ -111,7 +111,7 @@ public class Wall : MainPhysObject {
             transform.localScale = Tools.ReScaleVector(transform.localScale, tmpVector3);
 
             LevelEditor.LE.selectedObjectSize = transform.localScale;
-            yield return new WaitForSeconds(0.2f);
+            yield return Model.waitSec_02;
         }
         yield return null;
     }

@@ -64,7 +64,7 @@ public class WorldSelect : MonoBehaviour {
 	
 	private IEnumerator UnloadAssets()
 	{
-		yield return new WaitForSeconds(0.2f);
+		yield return Model.waitSec_02;
 		yield return Resources.UnloadUnusedAssets();
         Dismiss();
 		AllEtceteraManager.HideLoadingMessage();
