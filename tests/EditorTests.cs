@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The level editor (issue 11), each job through the player. Objects are placed and picked at
+// The level editor, each job through the player. Objects are placed and picked at
 // clear spots of the field (the level pack screen's buttons stay in front of the rest).
 public class EditorTests
 {
