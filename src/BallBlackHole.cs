@@ -75,7 +75,7 @@ public class BallBlackHole : Ball
 				ball.ballState 						= BallState.inBlackHole;
 				ball.MyTransform.parent 			= transform;
 				
-				StartCoroutine(ShiftBallTOCenterOfHole(ball));
+				StartCoroutine(ShiftBallToCenterOfHole(ball));
 				AudioManager.A.OnSound("spacehole_suck",false,1.0f,0.7f);
 
 			}
@@ -115,7 +115,7 @@ public class BallBlackHole : Ball
 			yield return null;
 		}
 	}
-	IEnumerator	ShiftBallTOCenterOfHole(Ball ball)
+	IEnumerator	ShiftBallToCenterOfHole(Ball ball)
 	{
 		yield return null;
 		Transform trans 		= ball.MyTransform;

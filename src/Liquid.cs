@@ -47,8 +47,8 @@ public class Liquid : MonoBehaviour
 	}
 	public void InitLiquid(int totalstep)
 	{
-		Liqui_R.initBLood(totalstep);
-		Liqui_L.initBLood(totalstep);
+		Liqui_R.initBlood(totalstep);
+		Liqui_L.initBlood(totalstep);
 		
         Step = totalstep;
 		// Starts the fill at one step.
@@ -153,7 +153,7 @@ public class Liquid : MonoBehaviour
 			uvsFrom = Tools.CopyfromVector2(mesh.uv);
 		}
 		
-		public void initBLood(int __TotalStep)
+		public void initBlood(int __TotalStep)
 		{
 			TotalStep = __TotalStep;
 			verticesTo = Tools.CopyfromVector3(verticesFrom);

@@ -108,7 +108,7 @@ public class MyButton : MonoBehaviour
 		ScaleUp();
 		bool finish=false;
 		tweenButton = Go.to( transform, 0.3f, new GoTweenConfig()
-                              .localPositionPath( GetSPline(vecs),false)
+                              .localPositionPath( GetSpline(vecs),false)
                               .onComplete( theTween => { finish = true; uiButton.methodToInvoke = "LoadLevelButton"; uiButton.collider.enabled = true;
 													// Only the button for the current level starts the
 													// looping pulse.
@@ -135,13 +135,13 @@ public class MyButton : MonoBehaviour
 		Array.Reverse(vecs);
 		bool finish=false;
 		tweenButton = Go.to( transform, 0.15f, new GoTweenConfig()
-                              .localPositionPath( GetSPline(vecs),false)
+                              .localPositionPath( GetSpline(vecs),false)
                               .onComplete( theTween => { finish = true; StopButtonTween(); ScaleDown(); ButtonRendererOnOff(false);} ) );
 		while (!finish) yield return null;
 	}
 	//***************************************************
 	//*****************************************************
-	GoSpline GetSPline(Vector3[] vecs)
+	GoSpline GetSpline(Vector3[] vecs)
 	{
 		return new GoSpline(vecs, true);
 	}
